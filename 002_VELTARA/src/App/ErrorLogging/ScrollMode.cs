@@ -1,0 +1,9 @@
+namespace App.ErrorLogging
+{
+    internal enum ScrollMode
+    {
+        Vertical,
+        Horizontal,
+        Both
+    }
+}

@@ -1,0 +1,4 @@
+namespace VELTARA.PdfViewer
+{
+    public delegate void AddSignatureEventHandler(object sender, AddSignatureEventArgs e);
+}

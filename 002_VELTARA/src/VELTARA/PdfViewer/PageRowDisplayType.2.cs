@@ -1,0 +1,8 @@
+namespace VELTARA.PdfViewer
+{
+    public enum PageRowDisplayType
+    {
+        SinglePageRow,
+        ContinuousPageRows,
+    }
+}

@@ -1,0 +1,4 @@
+namespace VELTARA.PdfViewer
+{
+    public delegate void SignatureVerifiedEventHandler(object sender, SignatureVerifiedEventArgs e);
+}

@@ -1,0 +1,9 @@
+namespace VELTARA.PdfViewer
+{
+    public enum ZoomType
+    {
+        Fixed,
+        FitToWidth,
+        FitToHeight,
+    }
+}
