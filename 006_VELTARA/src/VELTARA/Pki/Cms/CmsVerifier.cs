@@ -287,7 +287,7 @@ namespace VELTARA.Pki.Cms {
 
 		private TimeStampToken GetXadesTimestamp (SignerInformation signerInfo) {
 			// Get signatureTimeStampToken unsigned attribute
-			Org.BouncyCastle.Asn1.Cms.Attribute tsAttribute = signerInfo.UnsignedAttributes [PkcsObjectIdentifiers.IdAASignatureTimeStampToken];
+			Org.BouncyCastle.Asn1.Cms.Attribute tsAttribute = signerInfo.UnsignedAttributes?[PkcsObjectIdentifiers.IdAASignatureTimeStampToken];
 			if (tsAttribute == null)
 				return null;
 			try {
