@@ -1163,9 +1163,10 @@ namespace vSign
 
         private void frmMain_Activated(object sender, EventArgs e)
         {
-            // This runs on every activation, not only the first. Whenever _Global.Action holds one
-            // of these values, the matching operation starts: 1 sign/encrypt, 2 verify/decrypt, 3
-            // sign, 4 verify.
+            // This runs on the first activation only. When _Global.Action holds one of these
+            // values, the matching operation starts: 1 sign/encrypt, 2 verify/decrypt, 3 sign,
+            // 4 verify.
+            this.Activated -= frmMain_Activated;
             if (_Global.Action == "1")
             {
                 this.navBarSignEnc_LinkClicked(null, null);
