@@ -846,7 +846,7 @@ namespace vSign
                     {
                         X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
                         store.Open(OpenFlags.ReadWrite);
-                        foreach (X509Certificate2 cert in store.Certificates)
+                        foreach (X509Certificate2 cert in new X509Certificate2Collection(store.Certificates))
                         {
 
                             XCert2 xcert = new XCert2(cert);
@@ -860,7 +860,7 @@ namespace vSign
                         }
                         store = new X509Store(StoreName.AddressBook, StoreLocation.CurrentUser);
                         store.Open(OpenFlags.ReadWrite);
-                        foreach (X509Certificate2 cert in store.Certificates)
+                        foreach (X509Certificate2 cert in new X509Certificate2Collection(store.Certificates))
                         {
 
                             XCert2 xcert = new XCert2(cert);
@@ -932,7 +932,7 @@ namespace vSign
                                                 store = new X509Store(StoreName.CertificateAuthority, StoreLocation.CurrentUser);
                                             }
                                         }
-                                        store.Open(OpenFlags.MaxAllowed);
+                                        store.Open(OpenFlags.MaxAllowed | OpenFlags.ReadWrite);
                                         store.Add(x509cert);
                                         store.Close();
                                         break;
@@ -950,7 +950,7 @@ namespace vSign
                                             {
                                                 x509cert = new X509Certificate2(filePath, ib.Password);
                                                 store = new X509Store(StoreName.AddressBook, StoreLocation.CurrentUser);
-                                                store.Open(OpenFlags.MaxAllowed);
+                                                store.Open(OpenFlags.MaxAllowed | OpenFlags.ReadWrite);
                                                 store.Add(x509cert);
                                                 store.Close();
                                             }
