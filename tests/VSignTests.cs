@@ -21,7 +21,7 @@ namespace Tests
             this.ca = ca;
             X509Store store = new X509Store(StoreName.AddressBook, StoreLocation.CurrentUser);
             store.Open(OpenFlags.ReadWrite);
-            foreach (string name in new[] { "signer", "revoked", "expired" })
+            foreach (string name in new[] { "signer", "encrypt", "revoked", "expired" })
                 store.Add(ca.Cert(name));
             store.Close();
         }

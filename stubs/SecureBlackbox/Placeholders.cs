@@ -11,13 +11,8 @@ namespace SBPKCS12 { internal static class NamespaceAnchor { } }
 namespace SBStrUtils { internal static class NamespaceAnchor { } }
 namespace SBTSPCommon { internal static class NamespaceAnchor { } }
 namespace SBXMLAdES { internal static class NamespaceAnchor { } }
-namespace SBXMLAdESIntf { internal static class NamespaceAnchor { } }
-namespace SBXMLCore { internal static class NamespaceAnchor { } }
 namespace SBXMLCrypt { internal static class NamespaceAnchor { } }
 namespace SBXMLDefs { internal static class NamespaceAnchor { } }
 namespace SBXMLEnc { internal static class NamespaceAnchor { } }
-namespace SBXMLSec { internal static class NamespaceAnchor { } }
-namespace SBXMLSig { internal static class NamespaceAnchor { } }
 namespace SBXMLSpec { internal static class NamespaceAnchor { } }
-namespace SBXMLUtils { internal static class NamespaceAnchor { } }
 namespace SecureBlackbox.XMLSecurity { internal static class NamespaceAnchor { } }

@@ -261,6 +261,7 @@ namespace SBX509
         {
             if (certificate == null) throw new ArgumentNullException("certificate");
             SetCertificate(certificate.RawData, certificate);
+            privateKey = KeyOf(certificate);
         }
 
         /// <summary>

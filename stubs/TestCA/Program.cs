@@ -113,7 +113,7 @@ namespace TestCA
             DateTime caFrom = now.AddYears(-3), caTo = now.AddYears(10), eeFrom = now.AddDays(-1), eeTo = now.AddYears(2);
             const int sigUsage = KeyUsage.DigitalSignature | KeyUsage.NonRepudiation;
 
-            var root = Issue("CN=Test Root CA,O=Test CA,C=VN", 2048, null, caFrom, caTo, g => CaExtensions(g, null));
+            var root = Issue("CN=Test Root CA,O=Test CA,C=VN", 2048, null, caFrom, caTo, g => { CaExtensions(g, null); Urls(g, port, "root.crl"); });
             var sub = Issue("CN=Test Sub CA,O=Test CA,C=VN", 2048, root, caFrom, caTo, g => { CaExtensions(g, 0); Urls(g, port, "root.crl"); });
             var other = Issue("CN=Other Root,O=Other,C=VN", 2048, null, caFrom, caTo, g => CaExtensions(g, null));
             Write(dir, "root", root, "Test Root CA");
