@@ -29,6 +29,7 @@ namespace Tests
             X509Store store = new X509Store(StoreName.AddressBook, StoreLocation.CurrentUser);
             store.Open(OpenFlags.ReadWrite);
             store.Add(ca.Cert("encrypt"));
+            store.Add(ca.Cert("encrypt2"));
             store.Close();
         }
 
@@ -108,14 +109,15 @@ namespace Tests
             using (frmEncrypt encrypt = new frmEncrypt())
             {
                 CheckedListBox recipients = VSignTests.Get<CheckedListBox>(encrypt, "lstRecipients");
-                recipients.SetItemChecked(recipients.Items.Cast<XCert2>().ToList().FindIndex(c => c.CN == "Nguyen Van A (M)"), true);
+                foreach (string cn in new[] { "Nguyen Van A (M)", "Tran Thi B (M)" })
+                    recipients.SetItemChecked(recipients.Items.Cast<XCert2>().ToList().FindIndex(c => c.CN == cn), true);
                 encrypt.Process(Documents(), Pfx(VSignTests.Get<ComboBox>(encrypt, "cboCerts"), "signer"), output);
-                Assert.Equal("Nguyen Van A (M)", encrypt.CertsList.Single().CN);
+                Assert.Equal(2, encrypt.CertsList.Count);
             }
             string error;
             using (frmDecrypt decrypt = new frmDecrypt())
             {
-                Pfx(VSignTests.Get<ComboBox>(decrypt, "cboCerts"), "encrypt");
+                Pfx(VSignTests.Get<ComboBox>(decrypt, "cboCerts"), "encrypt2");
                 Assert.True(decrypt.Run(output, out error), error);
                 Assert.Equal(0, decrypt.Tinhtrangxacthuc);
                 Assert.Equal(2, decrypt.DecryptedFiles.Count);

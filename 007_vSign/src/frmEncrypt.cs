@@ -23,6 +23,7 @@ namespace vSign
             this.Text = "Ký số/bảo mật";
             AddLabel("Người nhận được phép giải mã:", bottom);
             lstRecipients = new CheckedListBox();
+            lstRecipients.CheckOnClick = true;
             lstRecipients.Location = new Point(12, bottom + 20);
             lstRecipients.Size = new Size(440, 80);
             this.Controls.Add(lstRecipients);

@@ -125,6 +125,7 @@ namespace TestCA
                 ("signer", "CN=Nguyen Van A,O=Test Org,C=VN", sub, eeFrom, eeTo, EndEntity(port, sigUsage, g =>
                     g.AddExtension(X509Extensions.SubjectAlternativeName, false, new GeneralNames(new GeneralName(GeneralName.Rfc822Name, "a@test.vn"))))),
                 ("encrypt", "CN=Nguyen Van A (M),O=Test Org,C=VN", sub, eeFrom, eeTo, EndEntity(port, KeyUsage.KeyEncipherment | KeyUsage.DataEncipherment)),
+                ("encrypt2", "CN=Tran Thi B (M),O=Test Org,C=VN", sub, eeFrom, eeTo, EndEntity(port, KeyUsage.KeyEncipherment | KeyUsage.DataEncipherment)),
                 ("tsa", "CN=Test TSA,O=Test CA,C=VN", sub, eeFrom, eeTo, EndEntity(port, sigUsage, g =>
                     g.AddExtension(X509Extensions.ExtendedKeyUsage, true, new ExtendedKeyUsage(KeyPurposeID.IdKPTimeStamping)))),
                 ("ocsp", "CN=Test OCSP,O=Test CA,C=VN", sub, eeFrom, eeTo, EndEntity(port, sigUsage, g =>
