@@ -15,6 +15,7 @@ using SBWinCertStorage;
 using System.IO;
 using SBPKCS12;
 using System.Diagnostics;
+using vSign;
 
 namespace CertificateManage
 {

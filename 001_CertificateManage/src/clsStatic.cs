@@ -7,6 +7,8 @@ using System.Net;
 using System.Net.Security;
 using System.Net.NetworkInformation;
 using SBX509;
+using TrayIcon;
+using vSign;
 
 namespace CertificateManage
 {
