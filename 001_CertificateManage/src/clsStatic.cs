@@ -360,7 +360,7 @@ namespace CertificateManage
                 if (!d.Exists)
                     System.IO.Directory.CreateDirectory(crlfolder);
 
-                string crlRoot = Path.GetFullPath(crlfolder).TrimEnd('\\') + "\\";
+                string crlRoot = Path.GetFullPath(crlfolder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
                 string Path_Crl = Path.GetFullPath(Path.Combine(crlfolder, Crl_File_Name));
                 if (!Path_Crl.StartsWith(crlRoot, StringComparison.OrdinalIgnoreCase))
                     return 2;

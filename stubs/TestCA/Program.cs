@@ -91,11 +91,13 @@ namespace TestCA
 
         static void Urls(X509V3CertificateGenerator g, int port, string crlName)
         {
+            // Port 80 is left out of the URLs: some callers take the host part for a ping.
+            string host = port == 80 ? "127.0.0.1" : "127.0.0.1:" + port;
             var cdp = new DistributionPoint(new DistributionPointName(new GeneralNames(
-                new GeneralName(GeneralName.UniformResourceIdentifier, $"http://127.0.0.1:{port}/{crlName}"))), null, null);
+                new GeneralName(GeneralName.UniformResourceIdentifier, $"http://{host}/{crlName}"))), null, null);
             g.AddExtension(X509Extensions.CrlDistributionPoints, false, new CrlDistPoint(new[] { cdp }));
             g.AddExtension(X509Extensions.AuthorityInfoAccess, false, new AuthorityInformationAccess(new AccessDescription(
-                AccessDescription.IdADOcsp, new GeneralName(GeneralName.UniformResourceIdentifier, $"http://127.0.0.1:{port}/ocsp"))));
+                AccessDescription.IdADOcsp, new GeneralName(GeneralName.UniformResourceIdentifier, $"http://{host}/ocsp"))));
         }
 
         static Action<X509V3CertificateGenerator> EndEntity(int port, int keyUsage, Action<X509V3CertificateGenerator> more = null) => g =>

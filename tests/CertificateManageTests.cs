@@ -1,0 +1,47 @@
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography.X509Certificates;
+using System.Windows.Forms;
+using CertificateManage;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>CertificateManage (001): the start fills both trees.</summary>
+    [Collection("CA")]
+    public class CertificateManageTests
+    {
+        private readonly CaFixture ca;
+
+        public CertificateManageTests(CaFixture ca)
+        {
+            this.ca = ca;
+            X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadWrite);
+            store.Add(ca.Cert("signer"));
+            store.Close();
+        }
+
+        [Fact]
+        public void StartListsOwnCertificatesAndLoadsSavedGroups()
+        {
+            TreeView saved = new TreeView();
+            saved.Nodes.Add("Phòng A").Nodes.Add("Nguyen Van A<>");
+            string file = Path.Combine(Path.GetDirectoryName(ca.File("x")), "groups.xml");
+            new TreeViewSerializer().SerializeTreeView(saved, file);
+            string groups = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData) + "/vSign/TreeGroupVELTARA.xml";
+            Directory.CreateDirectory(Path.GetDirectoryName(groups));
+            File.Copy(file, groups, true);
+
+            using (Main main = new Main())
+            {
+                VSignTests.Call(main, "Main_Load", null, System.EventArgs.Empty);
+                TreeView left = VSignTests.Get<TreeView>(main, "treeView1");
+                TreeView right = VSignTests.Get<TreeView>(main, "treeView2");
+                Assert.Contains("Nguyen Van A", left.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal("Phòng A", right.Nodes[0].Text);
+                Assert.Equal("Nguyen Van A<>", right.Nodes[0].Nodes[0].Text);
+            }
+        }
+    }
+}
