@@ -990,7 +990,7 @@ namespace CertificateManage
                             if (tn.Parent.Text == "Root CA")
                                 store.SystemStores.Add("ROOT");
                             else
-                                if (tn.Parent.Text == "Chứng thư số sỡ hữu")
+                                if (tn.Parent.Text == "Chứng thư số sở hữu")
                                     store.SystemStores.Add("MY");
                                 else
                                     store.SystemStores.Add("AddressBook");
@@ -1482,13 +1482,13 @@ namespace CertificateManage
                                             {
                                                 store = new X509Store(StoreName.CertificateAuthority, System.Security.Cryptography.X509Certificates.StoreLocation.CurrentUser);
                                             }
-                                            store.Open(OpenFlags.MaxAllowed); 
+                                            store.Open(OpenFlags.MaxAllowed | OpenFlags.ReadWrite); 
                                             store.Add(cert); 
                                             store.Close(); 
                                         } 
                                         else 
                                         { 
-                                            store.Open(OpenFlags.MaxAllowed); 
+                                            store.Open(OpenFlags.MaxAllowed | OpenFlags.ReadWrite); 
                                             store.Add(cert); 
                                             store.Close(); 
                                         }
@@ -1509,7 +1509,7 @@ namespace CertificateManage
                                                 cert = new X509Certificate2(file, box.Password);
 
                                                 store = new X509Store(StoreName.AddressBook, System.Security.Cryptography.X509Certificates.StoreLocation.CurrentUser);
-                                                store.Open(OpenFlags.MaxAllowed);
+                                                store.Open(OpenFlags.MaxAllowed | OpenFlags.ReadWrite);
                                                 store.Add(cert);
                                                 store.Close();
                                             }

@@ -55,15 +55,13 @@ namespace TreeViewMS
         private void Select(TreeNode node)
         {
             selectedNodes.Add(node);
-            node.BackColor = SystemColors.Highlight;
-            node.ForeColor = SystemColors.HighlightText;
+            node.BackColor = Color.LightSteelBlue;
         }
 
         private void Unselect(TreeNode node)
         {
             selectedNodes.Remove(node);
             node.BackColor = BackColor;
-            node.ForeColor = ForeColor;
         }
 
         private void ClearSelection()
