@@ -41,6 +41,12 @@ namespace Tests
                 Assert.Contains("Nguyen Van A", left.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.Equal("Phòng A", right.Nodes[0].Text);
                 Assert.Equal("Nguyen Van A<>", right.Nodes[0].Nodes[0].Text);
+
+                VSignTests.Get<ToolStripTextBox>(main, "toolStripTextBox2").Text = "nguyen";
+                VSignTests.Call(main, "toolStripButton2_Click", null, System.EventArgs.Empty);
+                Assert.Equal(System.Drawing.Color.Yellow, right.Nodes[0].Nodes[0].BackColor);
+                VSignTests.Call(main, "toolStripButton4_Click", null, System.EventArgs.Empty);
+                Assert.Equal(System.Drawing.Color.White, right.Nodes[0].Nodes[0].BackColor);
             }
         }
     }
