@@ -14,6 +14,7 @@ using SBTSPClient;
 using SBXMLTransform;
 using SBXMLSec;
 using VELTARA.Pki;
+using CertificateManage;
 
 namespace TrayIcon
 {
