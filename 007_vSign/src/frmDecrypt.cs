@@ -38,7 +38,7 @@ namespace vSign
         public frmDecrypt()
         {
             this.Text = "Xác thực chữ ký/giải mã";
-            AddLabel("Chứng thư số giải mã:", bottom);
+            frmSign.AddLabel(this, "Chứng thư số giải mã:", bottom);
             cboCerts = new ComboBox();
             cboCerts.DropDownStyle = ComboBoxStyle.DropDownList;
             cboCerts.Location = new System.Drawing.Point(12, bottom + 20);

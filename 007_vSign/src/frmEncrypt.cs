@@ -21,7 +21,7 @@ namespace vSign
         public frmEncrypt()
         {
             this.Text = "Ký số/bảo mật";
-            AddLabel("Người nhận được phép giải mã:", bottom);
+            AddLabel(this, "Người nhận được phép giải mã:", bottom);
             lstRecipients = new CheckedListBox();
             lstRecipients.CheckOnClick = true;
             lstRecipients.Location = new Point(12, bottom + 20);

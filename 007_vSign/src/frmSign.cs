@@ -211,7 +211,7 @@ namespace vSign
             signed.Save(output);
         }
 
-        protected Button AddButton(string text, int left, int top, EventHandler click)
+        internal static Button AddButton(Form form, string text, int left, int top, EventHandler click)
         {
             Button button = new Button();
             button.Location = new Point(left, top);
@@ -219,24 +219,24 @@ namespace vSign
             button.Text = text;
             if (click != null)
                 button.Click += click;
-            this.Controls.Add(button);
+            form.Controls.Add(button);
             return button;
         }
 
-        protected void AddLabel(string text, int top)
+        internal static void AddLabel(Form form, string text, int top)
         {
             Label label = new Label();
             label.Location = new Point(12, top);
             label.Size = new Size(440, 18);
             label.Text = text;
-            this.Controls.Add(label);
+            form.Controls.Add(label);
         }
 
         /// <summary>Puts OK and Cancel under the controls placed so far.</summary>
         protected void AddOkCancel(string okText)
         {
-            btnOK = AddButton(okText, 266, bottom, new EventHandler(btnOK_Click));
-            btnCancel = AddButton("Hủy", 362, bottom, null);
+            btnOK = AddButton(this, okText, 266, bottom, new EventHandler(btnOK_Click));
+            btnCancel = AddButton(this, "Hủy", 362, bottom, null);
             btnCancel.DialogResult = DialogResult.Cancel;
             this.CancelButton = btnCancel;
             this.ClientSize = new Size(464, bottom + 37);
@@ -245,20 +245,20 @@ namespace vSign
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            AddLabel("Tệp cần ký:", 12);
+            AddLabel(this, "Tệp cần ký:", 12);
             lstFiles = new ListBox();
             lstFiles.Location = new Point(12, 32);
             lstFiles.Size = new Size(344, 95);
             this.Controls.Add(lstFiles);
-            AddButton("Thêm tệp...", 362, 32, new EventHandler(btnAdd_Click));
-            AddButton("Bỏ tệp", 362, 62, new EventHandler(btnRemove_Click));
-            AddLabel("Chứng thư số ký:", 136);
+            AddButton(this, "Thêm tệp...", 362, 32, new EventHandler(btnAdd_Click));
+            AddButton(this, "Bỏ tệp", 362, 62, new EventHandler(btnRemove_Click));
+            AddLabel(this, "Chứng thư số ký:", 136);
             cboCerts = new ComboBox();
             cboCerts.DropDownStyle = ComboBoxStyle.DropDownList;
             cboCerts.Location = new Point(12, 156);
             cboCerts.Size = new Size(440, 21);
             this.Controls.Add(cboCerts);
-            AddLabel("Lưu tệp kết quả:", 186);
+            AddLabel(this, "Lưu tệp kết quả:", 186);
             txtOutput = new TextBox();
             txtOutput.Location = new Point(12, 206);
             txtOutput.Size = new Size(440, 20);

@@ -125,32 +125,11 @@ namespace vSign
             DialogResult = done ? DialogResult.OK : DialogResult.Abort;
         }
 
-        protected Button AddButton(string text, int left, int top, EventHandler click)
-        {
-            Button button = new Button();
-            button.Location = new Point(left, top);
-            button.Size = new Size(90, 25);
-            button.Text = text;
-            if (click != null)
-                button.Click += click;
-            this.Controls.Add(button);
-            return button;
-        }
-
-        protected void AddLabel(string text, int top)
-        {
-            Label label = new Label();
-            label.Location = new Point(12, top);
-            label.Size = new Size(440, 18);
-            label.Text = text;
-            this.Controls.Add(label);
-        }
-
         /// <summary>Puts OK and Cancel under the controls placed so far.</summary>
         protected void AddOkCancel(string okText)
         {
-            AddButton(okText, 266, bottom, new EventHandler(btnOK_Click));
-            Button btnCancel = AddButton("Hủy", 362, bottom, null);
+            frmSign.AddButton(this, okText, 266, bottom, new EventHandler(btnOK_Click));
+            Button btnCancel = frmSign.AddButton(this, "Hủy", 362, bottom, null);
             btnCancel.DialogResult = DialogResult.Cancel;
             this.CancelButton = btnCancel;
             this.ClientSize = new Size(464, bottom + 37);
@@ -159,12 +138,12 @@ namespace vSign
         private void InitializeComponent()
         {
             this.SuspendLayout();
-            AddLabel("Tệp cần kiểm tra:", 12);
+            frmSign.AddLabel(this, "Tệp cần kiểm tra:", 12);
             txtFile = new TextBox();
             txtFile.Location = new Point(12, 32);
             txtFile.Size = new Size(344, 20);
             this.Controls.Add(txtFile);
-            AddButton("Chọn tệp...", 362, 30, new EventHandler(btnBrowse_Click));
+            frmSign.AddButton(this, "Chọn tệp...", 362, 30, new EventHandler(btnBrowse_Click));
             bottom = 66;
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
