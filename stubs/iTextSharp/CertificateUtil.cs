@@ -1,5 +1,5 @@
-// Stand-in for iTextSharp 5's iTextSharp.text.pdf.security.CertificateUtil: reads the
-// certificate's Authority Information Access extension with BouncyCastle.
+// Stand-in for iTextSharp 5, written from the callers, handing on to iTextSharp.LGPLv2.Core and BouncyCastle.
+// iTextSharp.text.pdf.security.CertificateUtil: reads the certificate's Authority Information Access extension with BouncyCastle.
 using Org.BouncyCastle.Asn1;
 using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.X509;
