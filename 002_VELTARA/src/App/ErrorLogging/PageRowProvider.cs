@@ -77,7 +77,7 @@ namespace App.ErrorLogging
 				using (var bitmap = PdfRenderer.RenderPage(filePath,
 					       page, Options.Zoom))
 				{
-					if (Options.Rotation != ImageRotation.Rotate0)
+					if (Options.Rotation != ImageRotation.None)
 					{
 						var rotateFlip = RotateFlipType.Rotate90FlipNone;
 						if (Options.Rotation != ImageRotation.Rotate90)

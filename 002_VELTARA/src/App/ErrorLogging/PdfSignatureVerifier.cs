@@ -13,6 +13,7 @@ using Org.BouncyCastle.Cms;
 using Org.BouncyCastle.Tsp;
 
 using VELTARA.PdfViewer;
+using VELTARA.Pki;
 
 namespace App.ErrorLogging
 {

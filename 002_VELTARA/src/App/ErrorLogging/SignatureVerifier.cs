@@ -12,6 +12,7 @@ using Org.BouncyCastle.Tsp;
 using Org.BouncyCastle.X509;
 using Org.BouncyCastle.X509.Store;
 using VELTARA.PdfViewer;
+using VELTARA.Pki;
 
 namespace App.ErrorLogging
 {
@@ -249,47 +250,47 @@ namespace App.ErrorLogging
                 {
                     switch (certChecker.Check())
                     {
-                        case CertChecker.ReturnType.InvalidCertificate:
+                        case CertChecker.CERT_HAS_UNSUPPORTED_CRITICAL_EXTENSION:
                             stepStatus = PageOptions.Option6;
                             message = EmbeddedResources.ReadPackedString(7490);
                             break;
-                        case CertChecker.ReturnType.Expired:
+                        case CertChecker.CERT_EXPIRED:
                             stepStatus = PageOptions.Option6;
                             message = EmbeddedResources.ReadPackedString(7543);
                             break;
-                        case CertChecker.ReturnType.NotYetValid:
+                        case CertChecker.CERT_NOT_YET_VALID:
                             stepStatus = PageOptions.Option6;
                             message = EmbeddedResources.ReadPackedString(7606);
                             break;
-                        case CertChecker.ReturnType.InvalidChain:
+                        case CertChecker.CERT_ISSUER_REVOKED:
                             stepStatus = PageOptions.Option6;
                             message = EmbeddedResources.ReadPackedString(7665);
                             break;
-                        case CertChecker.ReturnType.UntrustedRoot:
+                        case CertChecker.CERT_NOT_TRUSTED:
                             stepStatus = PageOptions.Option6;
                             message = EmbeddedResources.ReadPackedString(7724);
                             break;
-                        case CertChecker.ReturnType.Revoked:
+                        case CertChecker.CERT_REVOKED:
                             stepStatus = PageOptions.Option6;
                             message = EmbeddedResources.ReadPackedString(7777);
                             break;
-                        case CertChecker.ReturnType.ChainBuildFailed:
+                        case CertChecker.CERT_PATH_NOT_VALID:
                             stepStatus = PageOptions.Option7;
                             message = EmbeddedResources.ReadPackedString(7844);
                             break;
-                        case CertChecker.ReturnType.CrlNotAvailable:
+                        case CertChecker.NO_REVOCATION_SERVICES_COVERED:
                             stepStatus = PageOptions.Option7;
                             message = EmbeddedResources.ReadPackedString(7915);
                             break;
-                        case CertChecker.ReturnType.RevocationCheckFailed:
+                        case CertChecker.INTERNAL_ERROR:
                             stepStatus = PageOptions.Option7;
                             message = EmbeddedResources.ReadPackedString(7984);
                             break;
-                        case CertChecker.ReturnType.OcspFailed:
+                        case CertChecker.NOT_COVERED:
                             stepStatus = PageOptions.Option7;
                             message = EmbeddedResources.ReadPackedString(8111);
                             break;
-                        case CertChecker.ReturnType.RevocationUnknown:
+                        case CertChecker.UNKNOWN:
                             stepStatus = PageOptions.Option9;
                             message = EmbeddedResources.ReadPackedString(8182);
                             break;
@@ -344,47 +345,47 @@ namespace App.ErrorLogging
                             {
                                 switch (tsaChecker.Check())
                                 {
-                                    case CertChecker.ReturnType.InvalidCertificate:
+                                    case CertChecker.CERT_HAS_UNSUPPORTED_CRITICAL_EXTENSION:
                                         stepStatus = PageOptions.Option5;
                                         message = EmbeddedResources.ReadPackedString(7490);
                                         break;
-                                    case CertChecker.ReturnType.Expired:
+                                    case CertChecker.CERT_EXPIRED:
                                         stepStatus = PageOptions.Option5;
                                         message = EmbeddedResources.ReadPackedString(7543);
                                         break;
-                                    case CertChecker.ReturnType.NotYetValid:
+                                    case CertChecker.CERT_NOT_YET_VALID:
                                         stepStatus = PageOptions.Option5;
                                         message = EmbeddedResources.ReadPackedString(7606);
                                         break;
-                                    case CertChecker.ReturnType.InvalidChain:
+                                    case CertChecker.CERT_ISSUER_REVOKED:
                                         stepStatus = PageOptions.Option5;
                                         message = EmbeddedResources.ReadPackedString(7665);
                                         break;
-                                    case CertChecker.ReturnType.UntrustedRoot:
+                                    case CertChecker.CERT_NOT_TRUSTED:
                                         stepStatus = PageOptions.Option5;
                                         message = EmbeddedResources.ReadPackedString(7724);
                                         break;
-                                    case CertChecker.ReturnType.Revoked:
+                                    case CertChecker.CERT_REVOKED:
                                         stepStatus = PageOptions.Option5;
                                         message = EmbeddedResources.ReadPackedString(7777);
                                         break;
-                                    case CertChecker.ReturnType.ChainBuildFailed:
+                                    case CertChecker.CERT_PATH_NOT_VALID:
                                         stepStatus = PageOptions.Option8;
                                         message = EmbeddedResources.ReadPackedString(8321);
                                         break;
-                                    case CertChecker.ReturnType.CrlNotAvailable:
+                                    case CertChecker.NO_REVOCATION_SERVICES_COVERED:
                                         stepStatus = PageOptions.Option8;
                                         message = EmbeddedResources.ReadPackedString(8398);
                                         break;
-                                    case CertChecker.ReturnType.RevocationCheckFailed:
+                                    case CertChecker.INTERNAL_ERROR:
                                         stepStatus = PageOptions.Option8;
                                         message = EmbeddedResources.ReadPackedString(8473);
                                         break;
-                                    case CertChecker.ReturnType.OcspFailed:
+                                    case CertChecker.NOT_COVERED:
                                         stepStatus = PageOptions.Option8;
                                         message = EmbeddedResources.ReadPackedString(8111);
                                         break;
-                                    case CertChecker.ReturnType.RevocationUnknown:
+                                    case CertChecker.UNKNOWN:
                                         stepStatus = PageOptions.Option10;
                                         message = EmbeddedResources.ReadPackedString(8607);
                                         break;

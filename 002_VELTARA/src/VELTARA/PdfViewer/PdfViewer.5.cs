@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.Security.Cryptography.X509Certificates;
 using iTextSharp.text.pdf;
 using App.ErrorLogging;
+using VELTARA.Pki;
 
 namespace VELTARA.PdfViewer
 {
@@ -985,7 +986,7 @@ namespace VELTARA.PdfViewer
 
             int vm = PageMargin.Top + PageMargin.Bottom;
             List<PageMetrics> pageSizeList = new List<PageMetrics>();
-            if (layout == ViewType.SingleView)
+            if (layout == ViewType.SinglePage)
             {
                 foreach (SizeF ps in pageSizes)
                 {
@@ -1028,7 +1029,7 @@ namespace VELTARA.PdfViewer
 
         internal int PagesPerRow()
         {
-            return ViewType != ViewType.SingleView ? 2 : 1;
+            return ViewType != ViewType.SinglePage ? 2 : 1;
         }
 
         private void txtPageNumber_KeyPress(object sender, KeyPressEventArgs e)
@@ -1978,7 +1979,7 @@ namespace VELTARA.PdfViewer
             // 
             // imageList
             // 
-            this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject(EmbeddedResources.ReadPackedString(7256))));
+            this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject(EmbeddedResources.ReadPackedString(7256)))) ?? Properties.Resources.signatureImages;
             this.imageList.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList.Images.SetKeyName(0, EmbeddedResources.ReadPackedString(7301));
             this.imageList.Images.SetKeyName(1, EmbeddedResources.ReadPackedString(7322));

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using iTextSharp.text.pdf;
 using System.Security.Cryptography.X509Certificates;
 using App.ErrorLogging;
+using VELTARA.Pki;
 
 namespace VELTARA.PdfViewer
 {
@@ -1158,7 +1159,7 @@ namespace VELTARA.PdfViewer
             List<PageMetrics> agArray = new List<PageMetrics>();
 
             int verticalMargin = margin.Top + margin.Bottom;
-            if (view == ViewType.SingleView)
+            if (view == ViewType.SinglePage)
             {
                 foreach (SizeF s in pageSizes)
                 {
@@ -1209,7 +1210,7 @@ namespace VELTARA.PdfViewer
         /// <returns>Number of columns.</returns>
         internal int GetPagesPerRow()
         {
-            if (view != ViewType.SingleView)
+            if (view != ViewType.SinglePage)
                 return 2;
 
             return 1;
@@ -2317,7 +2318,7 @@ namespace VELTARA.PdfViewer
             // 
             // imageList1
             // 
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject(EmbeddedResources.ReadPackedString(7256))));
+            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject(EmbeddedResources.ReadPackedString(7256)))) ?? Properties.Resources.signatureImages;
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList1.Images.SetKeyName(0, EmbeddedResources.ReadPackedString(7301));
             this.imageList1.Images.SetKeyName(1, EmbeddedResources.ReadPackedString(7322));

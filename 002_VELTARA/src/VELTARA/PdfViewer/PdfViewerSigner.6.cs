@@ -8,6 +8,7 @@ using VELTARA.PdfViewer.Properties;
 using System.Security.Cryptography.X509Certificates;
 using App.ErrorLogging;
 using iTextSharp.text.pdf;
+using VELTARA.Pki;
 
 namespace VELTARA.PdfViewer
 {
@@ -1589,7 +1590,7 @@ namespace VELTARA.PdfViewer
         private PictureBox m_GetPictureBoxInPanel(string name)
         {
 
-            return (PictureBox)this.splitContainer1.Panel2.Controls.Find(EmbeddedResources.ReadPackedString(4397), true)[0];
+            return (PictureBox)this.splitContainer1.Panel2.Controls[0];
 
         }
         /// <summary>
@@ -1617,7 +1618,7 @@ namespace VELTARA.PdfViewer
 
             int intvertical = this._pageMargin.Top + this._pageMargin.Bottom;
 
-            if (viewType == VELTARA.PdfViewer.ViewType.SinglePageView)
+            if (viewType == VELTARA.PdfViewer.ViewType.SinglePage)
             {
                 foreach (SizeF pageSize in sizes)
                 {
@@ -1662,7 +1663,7 @@ namespace VELTARA.PdfViewer
         }
         internal int GetPagesPerView()
         {
-            if (this._viewType != VELTARA.PdfViewer.ViewType.SinglePageView)
+            if (this._viewType != VELTARA.PdfViewer.ViewType.SinglePage)
             {
                 return 2;
             }
@@ -2130,7 +2131,7 @@ namespace VELTARA.PdfViewer
             // 
             // imlSignatures
             // 
-            this.imlSignatures.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject(EmbeddedResources.ReadPackedString(7256))));
+            this.imlSignatures.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject(EmbeddedResources.ReadPackedString(7256)))) ?? Properties.Resources.signatureImages;
             this.imlSignatures.TransparentColor = System.Drawing.Color.Transparent;
             this.imlSignatures.Images.SetKeyName(0, EmbeddedResources.ReadPackedString(7301));
             this.imlSignatures.Images.SetKeyName(1, EmbeddedResources.ReadPackedString(7322));

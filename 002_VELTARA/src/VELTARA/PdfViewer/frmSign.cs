@@ -152,27 +152,27 @@ namespace VELTARA.PdfViewer
 
                 switch (checker.Check())
                 {
-                    case VALID_CONDITION.CANNOT_GET_ISSUER_CERT:
+                    case CertChecker.CERT_NOT_TRUSTED:
                         throw new Exception(Constants.MessageCheckNoIssuerCert);
-                    case VALID_CONDITION.CANNOT_GET_CRL:
+                    case CertChecker.INTERNAL_ERROR:
                         throw new Exception(Constants.MessageCheckNoCrl);
-                    case VALID_CONDITION.CERT_EXPIRED:
+                    case CertChecker.CERT_EXPIRED:
                         throw new Exception(Constants.MessageCheckCertExpired);
-                    case VALID_CONDITION.CERT_NOT_VALID_YET:
+                    case CertChecker.CERT_NOT_YET_VALID:
                         throw new Exception(Constants.MessageCheckCertNotValidYet);
-                    case VALID_CONDITION.CERT_REVOKED:
+                    case CertChecker.CERT_REVOKED:
                         throw new Exception(Constants.MessageCheckCertRevoked);
-                    case VALID_CONDITION.CERT_SUSPENDED_INDEFITELY:
+                    case CertChecker.UNKNOWN:
                         throw new Exception(Constants.MessageCheckCertSuppended);
-                    case VALID_CONDITION.CHAIN_BUILD_FAILED_EXEPTION:
+                    case CertChecker.CERT_PATH_NOT_VALID: case CertChecker.CERT_HAS_UNSUPPORTED_CRITICAL_EXTENSION:
                         throw new Exception(Constants.MessageCheckChainBuildFailed);
-                    case VALID_CONDITION.INVALID_ISSUER_CERT_EXCEPTION:
+                    case CertChecker.CERT_ISSUER_REVOKED:
                         throw new Exception(Constants.MessageCheckInvalidIssuerCert);
-                    case VALID_CONDITION.REVOKED_INFO_EXPIRED:
+                    case CertChecker.NOT_COVERED:
                         throw new Exception(Constants.MessageCheckGotCrlExpired);
-                    case VALID_CONDITION.UNSURE_REVOCATION_STATUS:
+                    case CertChecker.NO_REVOCATION_SERVICES_COVERED:
                         throw new Exception(Constants.MessageCheckCannotGetCrlOrOcsp);
-                    case VALID_CONDITION.CERT_REVOCATION_CHECKED_VIA_OCSP:
+                    case CertChecker.VALID when checker.CheckingViaOcsp:
                         worker.ReportProgress(100, Constants.MessageCheckCertOkViaOCSP);
                         return;
                     default:

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using VELTARA.PdfViewer.Properties;
 using System.Security.Cryptography.X509Certificates;
 using App.ErrorLogging;
+using VELTARA.Pki;
 
 namespace VELTARA.PdfViewer
 {
@@ -71,13 +72,13 @@ namespace VELTARA.PdfViewer
                             labelCAServletMsg.Text = "Đang kiểm tra.";
                             labelCAServletMsg.Visible = true;
                         break;
-                    case PageRotation.CheckingSignature:
+                    case PageRotation.Rotate90:
                             pictureBoxCRLList.Image = Resources.loading2;
                             pictureBoxCRLList.Visible = true;
                             labelCRLList.Text = "Đang xác nhận.";
                             labelCRLList.Visible = true;
                         break;
-                    case PageRotation.CheckingTimestamp:
+                    case PageRotation.Rotate180:
                         pictureBoxOCSP.Visible = true;
                         labelOCSP.Visible = true;
                         pictureBoxOCSP.Image = Resources.loading2;
@@ -99,12 +100,12 @@ namespace VELTARA.PdfViewer
                         pictureBoxCAServletMsg.Image = Resources.ok16;
                         labelCAServletMsg.Text = "Thời gian trong chứng thư không được phép thay đổi.";
                     }
-                    else if (p.Page == PageOptions.Unverifiable)
+                    else if (p.Page == PageOptions.Option11)
                     {
                         pictureBoxCAServletMsg.Image = Resources.okinfo;
                         labelCAServletMsg.Text = "Chữ ký số có sử dụng thời gian được ghi nhận trong chứng thư.";
                     }
-                    else if (p.Page == PageOptions.Failed)
+                    else if (p.Page == PageOptions.Option13)
                     {
                         DialogResult result = MessageBox.Show("Không thể tải Cấu hình Phần mềm" + p.Message, "Lỗi tải cấu hình", MessageBoxButtons.OK, MessageBoxIcon.Error);
                         Close();
@@ -115,7 +116,7 @@ namespace VELTARA.PdfViewer
                         labelCAServletMsg.Text = p.Message;
                     }
                 }
-                else if(p.Document == PageRotation.CheckingSignature)
+                else if(p.Document == PageRotation.Rotate90)
                 {
                     pictureBoxCRLList.Visible = true;
 
@@ -124,50 +125,50 @@ namespace VELTARA.PdfViewer
                         pictureBoxCRLList.Image = Resources.ok16;
                         labelCRLList.Text = "Chứng thư vẫn còn hiệu lực cho tới hiện tại.";
                     }
-                    else if (p.Page == PageOptions.CertificateRejected)
+                    else if (p.Page == PageOptions.Option6)
                     {
                         pictureBoxCRLList.Image = Resources.alert2;
                         labelCRLList.Text = "Chứng thư bị coi là thu hồi cuối cùng vào "  + p.Message;
                     }
-                    else if(p.Page == PageOptions.CertificateError)
+                    else if(p.Page == PageOptions.Option7)
                     {
                         pictureBoxCRLList.Image = Resources.alert2;
                         labelCRLList.Text = "Chứng thư bị thu hồi vào " + p.Message;
                     }
-                    else if (p.Page == PageOptions.CertificateUnknown)
+                    else if (p.Page == PageOptions.Option9)
                     {
                         pictureBoxCRLList.Image = Resources.alert2;
                         labelCRLList.Text = "Không có bản tải về của danh sách thu hồi (CRL)";
                     }
                 }
-                else if (p.Document == PageRotation.CheckingTimestamp)
+                else if (p.Document == PageRotation.Rotate180)
                     {
                         if (p.Page == 0)
                         {
                             pictureBoxOCSP.Image = Resources.ok16;
                             labelOCSP.Text = "Chứng thư vẫn còn hiệu lực cho tới hiện tại.";
                         }
-                        else if((p.Page & PageOptions.NotYetValid) != 0)
+                        else if((p.Page & PageOptions.Option10) != 0)
                         {
                             pictureBoxOCSP.Image = Resources.alert2;
                             labelOCSP.Text = "Có sự chênh lệch giữa OCSP resp each nonce ";
                         }
-                        else if ((p.Page & PageOptions.TimestampRejected) != 0)
+                        else if ((p.Page & PageOptions.Option5) != 0)
                         {
                             pictureBoxOCSP.Image = Resources.alert2;
                             labelOCSP.Text = "Bad OCSP response "  + p.Message;
                         }
-                        else if ((p.Page & PageOptions.TimestampError) != 0)
+                        else if ((p.Page & PageOptions.Option8) != 0)
                         {
                             pictureBoxOCSP.Image = Resources.alert2;
                             labelOCSP.Text = "Chứng thư bị thu hồi vào " + p.Message;
                         }
-                        else if ((p.Page & PageOptions.Incomplete) != 0)
+                        else if ((p.Page & PageOptions.Option3) != 0)
                         {
                             pictureBoxOCSP.Image = Resources.alert2;
                             labelOCSP.Text = "Trường hợp 1 ";
                         }
-                        else if ((p.Page & PageOptions.Tampered) != 0)
+                        else if ((p.Page & PageOptions.Option4) != 0)
                         {
                             pictureBoxOCSP.Image = Resources.alert2;
                             labelOCSP.Text = "Trường hợp 2 ";
@@ -192,7 +193,7 @@ namespace VELTARA.PdfViewer
                 linkLabelSubject.Tag = subject;
                 linkLabelSubject.Text = subject.ToString();
 
-                if ((result.Status & PageOptions.Incomplete) == 0)
+                if ((result.Status & PageOptions.Option3) == 0)
                 {
                     labelSigningTime.Text = string.Format("Thời gian ký theo  chữ ký: {0}", result.Result.ModifiedAt.ToString("dd/MM/yyyy HH:mm:ss"));
 
@@ -213,13 +214,13 @@ namespace VELTARA.PdfViewer
                     this.Size = this.MinimumSize;
                     this.Invalidate();
                 }
-                if ((result.Status & (PageOptions.Invalid | PageOptions.CertificateRejected)) != 0)
+                if ((result.Status & (PageOptions.Option2 | PageOptions.Option6)) != 0)
                 {
                     pictureBoxValid.Image = Resources.alert2;
                     labelValid.Text = "Không thể xác nhận chữ ký ";
                 }
                 else if ((result.Status == 0)
-                    || (result.Status == PageOptions.Unverifiable))
+                    || (result.Status == PageOptions.Option11))
                 {
                     pictureBoxValid.Image = Resources.ok16;
                     labelValid.Text = "Chữ ký có thể xác thực.";
