@@ -48,7 +48,11 @@ static class Program
         }
         viewer.Dock = DockStyle.Fill;
         form.Controls.Add(viewer);
-        form.Shown += delegate { open(); };
+        form.Shown += delegate
+        {
+            try { open(); }
+            catch (Exception ex) { Console.WriteLine("Error: " + ex.Message); }
+        };
         Application.Run(form);
     }
 

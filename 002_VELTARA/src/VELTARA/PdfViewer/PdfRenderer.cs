@@ -124,8 +124,9 @@ namespace VELTARA.PdfViewer
                 try
                 {
                     IntPtr doc = FPDF_LoadMemDocument(pin.AddrOfPinnedObject(), content.Length, null);
+                    // The viewers treat an unreadable file as the native renderer's access violation.
                     if (doc == IntPtr.Zero)
-                        throw new InvalidDataException(string.Format("pdfium cannot open {0} (error {1}).", path, FPDF_GetLastError()));
+                        throw new AccessViolationException(string.Format("pdfium cannot open {0} (error {1}).", path, FPDF_GetLastError()));
                     try
                     {
                         return action(doc);
