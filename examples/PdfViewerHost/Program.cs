@@ -1,12 +1,14 @@
 // Example host of the PDF viewer controls (README): PdfViewerHost.exe PdfViewer|PdfViewer4Cmnt|PdfViewerSigner FILE.pdf [TAG]
 // puts the control on a form whose Tag the controls compare (empty string, or e.g. "CMNT"), opens the file and
-// writes the events the control raises to the console.
+// writes the events the control raises to the console; a placed signature opens frmSign at that box.
 using System;
 using System.Windows.Forms;
 using VELTARA.PdfViewer;
 
 static class Program
 {
+    const int SignatureWidth = 150, SignatureHeight = 50;
+
     [STAThread]
     static void Main(string[] args)
     {
@@ -18,7 +20,8 @@ static class Program
         {
             case "PdfViewer":
                 PdfViewer pdfViewer = new PdfViewer();
-                pdfViewer.SignatureAdded += Report("SignatureAdded");
+                pdfViewer.SetSignatureImage(new System.Drawing.Bitmap(SignatureWidth, SignatureHeight), SignatureWidth, SignatureHeight);
+                pdfViewer.SignatureAdded += SignAt(file);
                 pdfViewer.CommentAdded += Report("CommentAdded");
                 pdfViewer.NumberAdded += Report("NumberAdded");
                 pdfViewer.DateAdded += Report("DateAdded");
@@ -29,7 +32,7 @@ static class Program
                 break;
             case "PdfViewer4Cmnt":
                 PdfViewer4Cmnt commentViewer = new PdfViewer4Cmnt();
-                commentViewer.SignatureAdded += Report("SignatureAdded");
+                commentViewer.SignatureAdded += SignAt(file);
                 commentViewer.SignatureVerified += Verified;
                 commentViewer.FileLoaded += delegate { Console.WriteLine("FileLoaded"); };
                 viewer = commentViewer;
@@ -37,7 +40,8 @@ static class Program
                 break;
             default:
                 PdfViewerSigner signerViewer = new PdfViewerSigner();
-                signerViewer.SignatureAdded += Report("SignatureAdded");
+                signerViewer.SetSignatureImage(new System.Drawing.Bitmap(SignatureWidth, SignatureHeight), SignatureWidth, SignatureHeight);
+                signerViewer.SignatureAdded += SignAt(file);
                 signerViewer.NumberAdded += Report("NumberAdded");
                 signerViewer.DateAdded += Report("DateAdded");
                 signerViewer.SignatureVerified += Verified;
@@ -60,6 +64,16 @@ static class Program
     {
         return (sender, e) => Console.WriteLine("{0}: page {1}, llx {2}, lly {3}, width {4}, height {5}, rotation {6}",
             name, e.PageIndex, e.Llx, e.Lly, e.Width, e.Height, e.Rotation);
+    }
+
+    static AddSignatureEventHandler SignAt(string file)
+    {
+        return (sender, e) =>
+        {
+            Report("SignatureAdded")(sender, e);
+            using (frmSign sign = new frmSign(file, e.PageIndex, e.Llx, e.Lly, SignatureWidth, SignatureHeight, e.Rotation))
+                Console.WriteLine("frmSign: {0}", sign.ShowDialog());
+        };
     }
 
     static void Verified(object sender, SignatureVerifiedEventArgs e)
