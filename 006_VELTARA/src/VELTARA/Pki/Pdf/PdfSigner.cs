@@ -62,6 +62,7 @@ namespace VELTARA.Pki.Pdf {
 				appearance.SignatureRenderingMode = SignatureAppearance;
 				if (SignatureImage != null && SignatureAppearance != PdfSignatureAppearance.RenderingMode.DESCRIPTION)
 					appearance.SignatureGraphic = iTextSharp.text.Image.GetInstance (SignatureImage, ImageFormat.Png);
+				appearance.Layer2Font = new iTextSharp.text.Font (BaseFont.CreateFont (FontFile (), BaseFont.IDENTITY_H, BaseFont.EMBEDDED), 8);
 				appearance.Layer2Text = Description ();
 
 				ITSAClient tsa = null;
@@ -102,6 +103,14 @@ namespace VELTARA.Pki.Pdf {
 			if (ShowDate)
 				lines.Add ("Ngày ký: " + DateTime.Now.ToString ("dd/MM/yyyy HH:mm:ss"));
 			return string.Join ("\n", lines);
+		}
+
+		/// <summary>The stamp's font (it has the Vietnamese letters), written out from the resources for the PDF library.</summary>
+		private static string FontFile () {
+			string path = Path.Combine (Path.GetTempPath (), "VELTARA.Pki.arial.ttf");
+			if (!File.Exists (path))
+				File.WriteAllBytes (path, Properties.Resources.arial);
+			return path;
 		}
 
 		private void OnProcessing (string message) {
