@@ -1,6 +1,7 @@
-// Example host of the PDF viewer controls (README): PdfViewerHost.exe PdfViewer|PdfViewer4Cmnt|PdfViewerSigner FILE.pdf [TAG]
-// puts the control on a form whose Tag the controls compare (empty string, or e.g. "CMNT"), opens the file and
-// writes the events the control raises to the console; a placed signature opens frmSign at that box.
+// Example host of the PDF viewer controls (README): PdfViewerHost.exe PdfViewer|PdfViewer4Cmnt|PdfViewerSigner FILE.pdf [TAG] [--verify]
+// puts the control on a form whose Tag the controls compare (empty string, or e.g. "CMNT"), opens the file (with --verify
+// through the control's verify-on-open) and writes the events the control raises to the console; a placed signature opens
+// frmSign at that box. Certificate checking follows the saved settings (online CRL download, extra CRL files).
 using System;
 using System.Windows.Forms;
 using VELTARA.PdfViewer;
@@ -13,7 +14,9 @@ static class Program
     static void Main(string[] args)
     {
         string file = args[1];
-        Form form = new Form { Text = args[0] + " - " + file, Width = 1000, Height = 800, Tag = args.Length > 2 ? args[2] : "" };
+        bool verify = Array.IndexOf(args, "--verify") > 1;
+        VELTARA.Configuration.Configuration config = new VELTARA.Configuration.Configuration();
+        Form form = new Form { Text = args[0] + " - " + file, Width = 1000, Height = 800, Tag = args.Length > 2 && args[2] != "--verify" ? args[2] : "" };
         Control viewer;
         Action open;
         switch (args[0])
@@ -26,17 +29,21 @@ static class Program
                 pdfViewer.NumberAdded += Report("NumberAdded");
                 pdfViewer.DateAdded += Report("DateAdded");
                 pdfViewer.SignatureVerified += Verified;
+                pdfViewer.AllowedOnlineChecking = config.AllowedOnlineCheckingCert;
+                pdfViewer.AdditionalCRLs = config.AdditionalCrls;
                 pdfViewer.FileLoaded += delegate { Console.WriteLine("FileLoaded: {0} pages", pdfViewer.TotalPages); };
                 viewer = pdfViewer;
-                open = () => pdfViewer.OpenFile(file);
+                open = () => pdfViewer.OpenFile(file, !verify);
                 break;
             case "PdfViewer4Cmnt":
                 PdfViewer4Cmnt commentViewer = new PdfViewer4Cmnt();
                 commentViewer.SignatureAdded += SignAt(file);
                 commentViewer.SignatureVerified += Verified;
+                commentViewer.AllowedOnlineChecking = config.AllowedOnlineCheckingCert;
+                commentViewer.AdditionalCRLs = config.AdditionalCrls;
                 commentViewer.FileLoaded += delegate { Console.WriteLine("FileLoaded"); };
                 viewer = commentViewer;
-                open = () => commentViewer.OpenFile(file);
+                open = () => commentViewer.OpenFile(file, verify);
                 break;
             default:
                 PdfViewerSigner signerViewer = new PdfViewerSigner();
@@ -45,9 +52,11 @@ static class Program
                 signerViewer.NumberAdded += Report("NumberAdded");
                 signerViewer.DateAdded += Report("DateAdded");
                 signerViewer.SignatureVerified += Verified;
+                signerViewer.AllowedOnlineChecking = config.AllowedOnlineCheckingCert;
+                signerViewer.AdditionalCRLs = config.AdditionalCrls;
                 signerViewer.FileLoaded += delegate { Console.WriteLine("FileLoaded: {0} pages", signerViewer.TotalPages); };
                 viewer = signerViewer;
-                open = () => signerViewer.OpenFile(file, true, true, true);
+                open = () => signerViewer.OpenFile(file, true, true, !verify);
                 break;
         }
         viewer.Dock = DockStyle.Fill;

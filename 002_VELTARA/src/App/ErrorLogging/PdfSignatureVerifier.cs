@@ -533,9 +533,8 @@ namespace App.ErrorLogging
                     for (var i = 0; i < trangThaiChuKy.Count; ++i)
                     {
                         var signature = trangThaiChuKy[i];
-                        signature.Annotations.Add(PageOptions.Option2,
-                            "Tài liệu đã bị chỉnh sửa sau khi ký."
-                            );
+                        signature.Annotations[PageOptions.Option2] =
+                            "Tài liệu đã bị chỉnh sửa sau khi ký.";
                         trangThaiChuKy[i] = signature;
                     }
                 }
