@@ -2,7 +2,10 @@
 // puts the control on a form whose Tag the controls compare (empty string, or e.g. "CMNT"), opens the file (with --verify
 // through the control's verify-on-open) and writes the events the control raises to the console; a placed signature opens
 // frmSign at that box. Certificate checking follows the saved settings (online CRL download, extra CRL files).
+// PdfViewerHost.exe frmConverter opens the Office-to-PDF dialog; PdfViewerHost.exe frmRevisionViewer SIGNED.pdf extracts the
+// revision of the file's first signature to a temporary file and shows it in frmRevisionViewer.
 using System;
+using System.IO;
 using System.Windows.Forms;
 using VELTARA.PdfViewer;
 
@@ -13,6 +16,17 @@ static class Program
     [STAThread]
     static void Main(string[] args)
     {
+        if (args[0] == "frmConverter")
+        {
+            using (frmConverter converter = new frmConverter())
+                Console.WriteLine("frmConverter: {0} {1}", converter.ShowDialog(), converter.PdfPath);
+            return;
+        }
+        if (args[0] == "frmRevisionViewer")
+        {
+            ShowRevision(args[1]);
+            return;
+        }
         string file = args[1];
         bool verify = Array.IndexOf(args, "--verify") > 1;
         VELTARA.Configuration.Configuration config = new VELTARA.Configuration.Configuration();
@@ -67,6 +81,19 @@ static class Program
             catch (Exception ex) { Console.WriteLine("Error: " + ex.Message); }
         };
         Application.Run(form);
+    }
+
+    static void ShowRevision(string file)
+    {
+        string revision = Path.GetTempFileName();
+        iTextSharp.text.pdf.PdfReader reader = new iTextSharp.text.pdf.PdfReader(file);
+        string name = reader.AcroFields.GetSignatureNames()[0];
+        using (Stream extracted = reader.AcroFields.ExtractRevision(name))
+        using (FileStream output = File.Create(revision))
+            extracted.CopyTo(output);
+        reader.Close();
+        Application.Run(new frmRevisionViewer(revision, name));
+        Console.WriteLine("frmRevisionViewer: {0} {1}", revision, File.Exists(revision) ? "kept" : "deleted");
     }
 
     static AddSignatureEventHandler Report(string name)

@@ -99,7 +99,7 @@ namespace VELTARA.PdfViewer
             {
                 this.txtWordFilePath.Text = ofd.FileName;
 
-                this.txtPdfFilePath.Text = string.Format("{0}\\{1}.pdf", Path.GetDirectoryName(ofd.FileName), Path.GetFileNameWithoutExtension(ofd.FileName));
+                this.txtPdfFilePath.Text = Path.Combine(Path.GetDirectoryName(ofd.FileName), Path.GetFileNameWithoutExtension(ofd.FileName) + ".pdf");
 
             }
         }
