@@ -19,7 +19,7 @@ namespace Tests
         public PdfSignTests(CaFixture ca) { this.ca = ca; }
 
         /// <summary>Each signature of the file: its CMS bytes and the bytes it covers.</summary>
-        private static List<KeyValuePair<byte[], byte[]>> Signatures(string path)
+        internal static List<KeyValuePair<byte[], byte[]>> Signatures(string path)
         {
             byte[] pdf = File.ReadAllBytes(path);
             List<KeyValuePair<byte[], byte[]>> signatures = new List<KeyValuePair<byte[], byte[]>>();

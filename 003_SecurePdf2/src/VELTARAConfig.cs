@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using VELTARA.Pki;
+using CertificateManage;
 using System.Windows.Forms;
 
 namespace SecurePdf2

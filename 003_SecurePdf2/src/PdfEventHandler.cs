@@ -1,0 +1,7 @@
+namespace SecurePdf2
+{
+    /// <summary>
+    /// Receives Pdf's progress messages.
+    /// </summary>
+    public delegate void PdfEventHandler(PdfProcessingEventArgs e);
+}
