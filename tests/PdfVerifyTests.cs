@@ -31,9 +31,11 @@ namespace Tests
             return file;
         }
 
-        private static PdfViewer Open(Form form, string file)
+        /// <summary>A viewer on the form with the file opened through verify-on-open.</summary>
+        private static PdfViewer Open(Form form, string file, SignatureVerifiedEventHandler verified = null)
         {
             PdfViewer viewer = new PdfViewer { AllowedOnlineChecking = true };
+            viewer.SignatureVerified += verified;
             form.Controls.Add(viewer);
             viewer.OpenFile(file, false);
             return viewer;
@@ -43,12 +45,7 @@ namespace Tests
         {
             int status = 0;
             using (Form form = new Form { Tag = "" })
-            {
-                PdfViewer viewer = new PdfViewer { AllowedOnlineChecking = true };
-                viewer.SignatureVerified += (s, e) => status = e.VerifyStatus;
-                form.Controls.Add(viewer);
-                viewer.OpenFile(file, false);
-            }
+                Open(form, file, (s, e) => status = e.VerifyStatus);
             return status;
         }
 
