@@ -59,6 +59,18 @@ namespace Tests
                 Assert.Equal(3, viewer.CurrentPageIndex);
                 viewer.GotoPreviousPage();
                 Assert.Equal(2, viewer.CurrentPageIndex);
+
+                // typing the page left before shows it again: page 3 is portrait, page 2 landscape
+                VSignTests.Get<Control>(viewer, "txtPageNumber").Text = "3";
+                VSignTests.Call(viewer, "txtPageNumber_KeyPress", null, new KeyPressEventArgs('\r'));
+                VSignTests.Call(viewer, "txtPageNumber_Leave", null, System.EventArgs.Empty);
+                PictureBox picture = (PictureBox)viewer.Controls.Find("picImage", true)[0];
+                Assert.True(picture.Height > picture.Width);
+
+                // four turns of 90° come back to the start
+                for (int i = 0; i < 4; i++)
+                    VSignTests.Call(viewer, "btnRotate_Click", null, System.EventArgs.Empty);
+                Assert.Equal(ImageRotation.None, viewer.Rotation);
             }
         }
     }

@@ -107,7 +107,8 @@ static class Program
         return (sender, e) =>
         {
             Report("SignatureAdded")(sender, e);
-            using (frmSign sign = new frmSign(file, e.PageIndex, e.Llx, e.Lly, SignatureWidth, SignatureHeight, e.Rotation))
+            using (frmSign sign = new frmSign(file, e.PageIndex, e.Llx, e.Lly,
+                e.Width != 0 ? e.Width : SignatureWidth, e.Height != 0 ? e.Height : SignatureHeight, e.Rotation))
                 Console.WriteLine("frmSign: {0}", sign.ShowDialog());
         };
     }

@@ -1036,6 +1036,7 @@ namespace VELTARA.PdfViewer
         {
             if (e.KeyChar == '\r')
             {
+                _curIndx = CurrentPageIndex;
                 int.TryParse(txtPageNumber.Text, out _currentPageIndex);
                 if (CurrentPageIndex <= 0)
                 {
@@ -1059,6 +1060,8 @@ namespace VELTARA.PdfViewer
             {
                 if (pageNum > 0 && pageNum <= this.TotalPages)
                 {
+                    if (pageNum != CurrentPageIndex)
+                        _curIndx = CurrentPageIndex;
                     _currentPageIndex = pageNum;
                     PerformPageChange();
                 }
@@ -1131,7 +1134,7 @@ namespace VELTARA.PdfViewer
 
         private void btnRotate_Click(object sender, EventArgs e)
         {
-            if ((int)Rotation < Enum.GetValues(typeof(ImageRotation)).Length)
+            if ((int)Rotation < Enum.GetValues(typeof(ImageRotation)).Length - 1)
                 Rotation += 1;
             else
                 Rotation = ImageRotation.None;

@@ -1546,7 +1546,7 @@ namespace VELTARA.PdfViewer
         /// <param name="e">EventArgs</param>
         private void btnRotate_Click(object sender, EventArgs e)
         {
-            if ((int)Rotation < Enum.GetValues(typeof(ImageRotation)).Length)
+            if ((int)Rotation < Enum.GetValues(typeof(ImageRotation)).Length - 1)
                 Rotation = (ImageRotation)((int)Rotation + 1);
             else
                 Rotation = ImageRotation.None;

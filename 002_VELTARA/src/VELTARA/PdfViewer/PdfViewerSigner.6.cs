@@ -928,6 +928,7 @@ namespace VELTARA.PdfViewer
 
             if (e.KeyChar == '\r')
             {
+                currentScroll = _currentPageIndex;
                 bool rs = int.TryParse(txtCurrentPage.Text, out _currentPageIndex);
 
                 if (_currentPageIndex <= 0)
@@ -958,6 +959,8 @@ namespace VELTARA.PdfViewer
             {
                 if (temp > 0 && temp <= TotalPages)
                 {
+                    if (temp != _currentPageIndex)
+                        currentScroll = _currentPageIndex;
                     _currentPageIndex = temp;
                     SetButtonsEnabled();
                 }
@@ -1050,7 +1053,7 @@ namespace VELTARA.PdfViewer
 
         private void btnRotation_Click(object sender, EventArgs e)
         {
-            if (Rotation < (ImageRotation)Enum.GetValues(typeof(ImageRotation)).Length)
+            if (Rotation < (ImageRotation)Enum.GetValues(typeof(ImageRotation)).Length - 1)
             {
                 Rotation = Rotation + 1;
             }
