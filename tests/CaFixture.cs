@@ -26,6 +26,7 @@ namespace Tests
             string home = Path.Combine(Path.GetTempPath(), "tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("HOME", home);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(home, ".config"));
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(home, "registry"));
             Dir = Path.Combine(home, "ca");
             Port = FreePort();
             RunCa("make").WaitForExit();

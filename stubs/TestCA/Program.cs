@@ -13,6 +13,7 @@ using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Generators;
 using Org.BouncyCastle.Crypto.Operators;
+using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Math;
 using Org.BouncyCastle.Ocsp;
 using Org.BouncyCastle.Pkcs;
@@ -55,8 +56,17 @@ namespace TestCA
         {
             var g = new RsaKeyPairGenerator();
             g.Init(new KeyGenerationParameters(Rng, bits));
-            return g.GenerateKeyPair();
+            AsymmetricCipherKeyPair keys;
+            do keys = g.GenerateKeyPair();
+            while (!FullLength((RsaPrivateCrtKeyParameters)keys.Private, bits));
+            return keys;
         }
+
+        // Mono's store drops a key whose private parameters are shorter than their usual byte length.
+        static bool FullLength(RsaPrivateCrtKeyParameters k, int bits) =>
+            Bytes(k.Exponent) == bits / 8 && new[] { k.P, k.Q, k.DP, k.DQ, k.QInv }.All(v => Bytes(v) == bits / 16);
+
+        static int Bytes(BigInteger v) => (v.BitLength + 7) / 8;
 
         static BigInteger NewSerial() => new BigInteger(63, Rng).Add(BigInteger.One);
 

@@ -226,7 +226,7 @@ namespace App.Signatures
         {
             if (singleResponse.NextUpdate != null)
             {
-                if (singleResponse.NextUpdate.Value.Ticks <= DateTime.Now.Ticks)
+                if (singleResponse.NextUpdate.Value.Ticks <= DateTime.UtcNow.Ticks)
                 {
                     throw new Exception("\t证书超出有效期\t");
                 }
@@ -239,7 +239,7 @@ namespace App.Signatures
         /// <param name="singleResponse"></param>
         private void CheckThisUpdate(Org.BouncyCastle.Ocsp.SingleResp singleResponse)
         {
-            if (Math.Abs(singleResponse.ThisUpdate.Ticks - DateTime.Now.Ticks) > maxTimeDifferenceTicks)
+            if (Math.Abs(singleResponse.ThisUpdate.Ticks - DateTime.UtcNow.Ticks) > maxTimeDifferenceTicks)
             {
                 throw new Exception("请求和响应的OCSP证书有效时间与当前时间不超过6分钟");
             }
