@@ -37,6 +37,7 @@ namespace CertificateManage
             // Required for Windows Form Designer support
             //
             InitializeComponent();            
+            toolStripTextBox1.TextBox.MinimumSize = toolStripTextBox2.TextBox.MinimumSize = new Size(140, 0);
             // Applied after InitializeComponent through the default look and feel, so it affects
             // every DevExpress control in the process.
             DevExpress.LookAndFeel.UserLookAndFeel.Default.SetSkinStyle("Black");

@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Security.Cryptography.Pkcs;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
+using Org.BouncyCastle.Cms;
+using Org.BouncyCastle.Security;
 
 namespace vSign
 {
@@ -54,12 +55,11 @@ namespace vSign
             try
             {
                 base.Process(files, cert, signedPath);
-                CmsRecipientCollection cmsRecipients = new CmsRecipientCollection();
+                CmsEnvelopedDataGenerator envelope = new CmsEnvelopedDataGenerator();
                 foreach (XCert2 recipient in recipients)
-                    cmsRecipients.Add(new CmsRecipient(recipient.Certificate));
-                EnvelopedCms envelope = new EnvelopedCms(new ContentInfo(File.ReadAllBytes(signedPath)));
-                envelope.Encrypt(cmsRecipients);
-                File.WriteAllBytes(output, envelope.Encode());
+                    envelope.AddKeyTransRecipient(DotNetUtilities.FromX509Certificate(recipient.Certificate));
+                File.WriteAllBytes(output, envelope.Generate(new CmsProcessableByteArray(File.ReadAllBytes(signedPath)),
+                    CmsEnvelopedGenerator.DesEde3Cbc).GetEncoded());
             }
             finally
             {

@@ -25,6 +25,7 @@ namespace vSign
         public frmMain()
         {
             InitializeComponent();
+            tool_txtbox.TextBox.MinimumSize = new System.Drawing.Size(160, 0);
         }
         /// <summary>
         /// Resets the list to the introductory text. lstMain.Clear also drops the previous view's

@@ -98,7 +98,7 @@ namespace SBMessages
                     byte[] content;
                     if (cert.BcPrivateKey != null)
                     {
-                        try { content = Unwrap(env, ri.GetContent(cert.BcPrivateKey)); }
+                        try { content = ri.GetContent(cert.BcPrivateKey); }
                         catch (CmsException e) { return e.InnerException is InvalidCipherTextException || e.Message.IndexOf("key", StringComparison.OrdinalIgnoreCase) >= 0 ? KeyDecryptionFailed : ContentCorrupted; }
                         catch { return ContentCorrupted; }
                     }
@@ -121,25 +121,6 @@ namespace SBMessages
                 }
             }
             return matched ? NoPrivateKey : NoCertificate;
-        }
-
-        /// <summary>
-        /// The framework's EnvelopedCms encrypts data content as a DER OCTET STRING rather than the bare bytes: such
-        /// a wrapping (one OCTET STRING covering all of the content, content type data) is taken off.
-        /// </summary>
-        private static byte[] Unwrap(CmsEnvelopedData env, byte[] content)
-        {
-            try
-            {
-                EnvelopedData ed = EnvelopedData.GetInstance(env.ContentInfo.Content);
-                if (!PkcsObjectIdentifiers.Data.Equals(ed.EncryptedContentInfo.ContentType) || content.Length < 2 || content[0] != 0x04) return content;
-                Asn1OctetString inner = Asn1Object.FromByteArray(content) as Asn1OctetString;
-                return inner != null && inner.GetEncoded().Length == content.Length ? inner.GetOctets() : content;
-            }
-            catch
-            {
-                return content;
-            }
         }
 
         private static bool Names(RecipientID id, TElX509Certificate cert)
