@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>CertificateManage (001): the start fills both trees.</summary>
+    /// <summary>CertificateManage (001): the start fills both trees, naming certificates as the refresh does.</summary>
     [Collection("CA")]
     public class CertificateManageTests
     {
@@ -19,6 +19,10 @@ namespace Tests
             X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
             store.Open(OpenFlags.ReadWrite);
             store.Add(ca.Cert("signer"));
+            store.Close();
+            store = new X509Store(StoreName.AddressBook, StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadWrite);
+            store.Add(ca.Cert("encrypt2"));
             store.Close();
         }
 
@@ -38,7 +42,13 @@ namespace Tests
                 VSignTests.Call(main, "Main_Load", null, System.EventArgs.Empty);
                 TreeView left = VSignTests.Get<TreeView>(main, "treeView1");
                 TreeView right = VSignTests.Get<TreeView>(main, "treeView2");
-                Assert.Contains("Nguyen Van A", left.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Contains("Nguyen Van A<a@test.vn>", left.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+                // the start and the refresh name each certificate alike (the delete button compares that name)
+                System.Func<string> listed = () => string.Join("|", left.Nodes[0].Nodes.Cast<TreeNode>().Concat(left.Nodes[1].Nodes.Cast<TreeNode>()).Select(n => n.Text));
+                string atStart = listed();
+                VSignTests.Call(main, "toolStripButton8_Click", null, System.EventArgs.Empty);
+                Assert.Equal(atStart, listed());
+                Assert.Contains("|Tran Thi B (M)", atStart);
                 Assert.Equal("Phòng A", right.Nodes[0].Text);
                 Assert.Equal("Nguyen Van A<>", right.Nodes[0].Nodes[0].Text);
 

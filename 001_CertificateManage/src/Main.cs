@@ -1260,9 +1260,11 @@ namespace CertificateManage
                     sMST = sMST.Replace("\r", "");
                     sMST = sMST.Replace("\n", "");
                     tn = new TreeNode();
-                    // In the address book the angle brackets are always added, so an empty value
-                    // gives "CN<>". Only common names containing "(M)" are listed.
-                    tn.Text = sName + "<" + sMST + ">";
+                    // Only common names containing "(M)" are listed.
+                    if (string.IsNullOrEmpty(sMST))
+                        tn.Text = sName;
+                    else
+                        tn.Text = sName + "<" + sMST + ">";
                     tn.ImageIndex = 0;
                     tn.SelectedImageIndex = 0;
                     treeView1.Nodes[1].Nodes.Add(tn);

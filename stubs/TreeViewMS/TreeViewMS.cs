@@ -27,7 +27,8 @@ namespace TreeViewMS
         protected override void OnBeforeSelect(TreeViewCancelEventArgs e)
         {
             base.OnBeforeSelect(e);
-            if (e.Node == null)
+            // Mono tells of one click twice when a handler has already selected the clicked node: act on the first only
+            if (e.Node == null || e.Node == SelectedNode)
                 return;
             if ((ModifierKeys & Keys.Control) != 0)
             {
