@@ -85,10 +85,11 @@ namespace CertificateManage
                 if ((x.KeyUsages & X509KeyUsageFlags.NonRepudiation) != 0
                 || (x.KeyUsages & X509KeyUsageFlags.DataEncipherment) != 0)
                 {
-                    if (x.ToString() == certStr) return x;
+                    if (x.ToString() == certStr) { store.Close(); return x; }
                 }
 
             }
+            store.Close();
             store = new X509Store(StoreName.AddressBook);
             store.Open(OpenFlags.ReadWrite);
             excert = store.Certificates.GetEnumerator();
@@ -99,10 +100,11 @@ namespace CertificateManage
                 if ((x.KeyUsages & X509KeyUsageFlags.NonRepudiation) != 0
                 || (x.KeyUsages & X509KeyUsageFlags.DataEncipherment) != 0)
                 {
-                    if (x.ToString() == certStr) return x;
+                    if (x.ToString() == certStr) { store.Close(); return x; }
                 }
 
             }
+            store.Close();
             return null;
         }
     }
