@@ -161,6 +161,7 @@ namespace CertificateManage
 
             int result;
             bool isTrusted = false;
+            bool chainInvalid = false;
 
             x509 = cert;
 
@@ -200,6 +201,7 @@ namespace CertificateManage
                     if (validity != 0)
                     {
                         isTrusted = false;
+                        chainInvalid = true;
                     }
                 }
                 else
@@ -233,11 +235,12 @@ namespace CertificateManage
                         if (validity != 0)
                         {
                             isTrusted = false;
+                            chainInvalid = true;
                         }
                     }
                     else
                     {
-                        if (cert.SelfSigned && cert.StorageName == "ROOT")
+                        if (cert.SelfSigned && cert.StorageName == "ROOT" && !chainInvalid)
                             isTrusted = true;
                         else
                         {
@@ -331,6 +334,10 @@ namespace CertificateManage
             catch
             {
                 return false;
+            }
+            finally
+            {
+                pingSender.Dispose();
             }
         }
 
@@ -456,19 +463,19 @@ namespace CertificateManage
 
                             myResp = (HttpWebResponse)myReq.GetResponse();
 
-                            Stream respStream = myResp.GetResponseStream();
-
-                            FileStream outputStream = new FileStream(Path_Crl, System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite);
-
-                            int intdata;
-
-                            while ((intdata = respStream.Read(data, 0, data.Length)) > 0)
+                            using (Stream respStream = myResp.GetResponseStream())
+                            using (FileStream outputStream = new FileStream(Path_Crl, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite))
                             {
-                                outputStream.Write(data, 0, intdata);
-                            }
+                                int intdata;
 
-                            outputStream.Close();
-                            respStream.Close();
+                                while ((intdata = respStream.Read(data, 0, data.Length)) > 0)
+                                {
+                                    outputStream.Write(data, 0, intdata);
+                                }
+
+                                outputStream.Close();
+                                respStream.Close();
+                            }
                         }
                         catch
                         {
@@ -554,10 +561,11 @@ namespace CertificateManage
                 myproxy.Credentials = new NetworkCredential(UserName, PassWord);
             WebRequest myHttpWebRequest = WebRequest.CreateDefault(new Uri(Webserver));
             myHttpWebRequest.Proxy = myproxy;
-            HttpWebResponse myHttpWebResponse = (HttpWebResponse)myHttpWebRequest.GetResponse();
+            HttpWebResponse myHttpWebResponse = null;
 
             try
             {
+                myHttpWebResponse = (HttpWebResponse)myHttpWebRequest.GetResponse();
                 if (myHttpWebResponse.StatusCode.ToString() == "OK")
                 {
                     return true;
