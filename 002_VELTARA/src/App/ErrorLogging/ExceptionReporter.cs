@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Text;
 
@@ -27,10 +28,10 @@ namespace App.ErrorLogging
                 }
                 if (exceptionToReport.Data != null)
                 {
-                    foreach (object obj2 in exceptionToReport.Data)
+                    foreach (DictionaryEntry obj2 in exceptionToReport.Data)
                     {
                         builder.Append("Exception Data:     ");
-                        builder.Append(obj2.ToString());
+                        builder.Append(obj2.Key + ": " + obj2.Value);
                         builder.Append(Environment.NewLine);
                     }
                 }
