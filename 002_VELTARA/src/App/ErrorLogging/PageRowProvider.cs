@@ -56,7 +56,7 @@ namespace App.ErrorLogging
 					count =
 						System.Math.Min(
 							maxFirstCount,
-							countInRows ? 1 + columns : 0
+							countInRows ? 1 + columns : count
 						);
 				else
 					start--;
