@@ -9,9 +9,9 @@ namespace Paging {
 		public static int PreviousPageStart(int page, ViewType viewType) {
 			var offset = 0;
 			if (viewType == ViewType.Facing)
-				offset = page % 2 == 0 ? -1 : 0;
+				offset = page % 2 == 0 ? 1 : 0;
 			else if (viewType == ViewType.BookView)
-				offset = page % 2 == 0 ? 0 : -1;
+				offset = page % 2 == 0 ? 0 : 1;
 			if (Math.Max(1, page - offset) == 0 && page == 0)
 				return 0;
 			return Math.Max(1, page - offset);
