@@ -166,7 +166,7 @@ namespace Paging
                 return crlList;
             }
 
-            for (int i = 0; i < crlArray.Size(); i += 2)
+            for (int i = 0; i < crlArray.Size(); i++)
             {
                 PdfStream stream = crlArray.GetAsStream(i);
                 crlList.Add(new X509CrlParser().ReadCrl(new MemoryStream(stream.GetBytes())));
@@ -194,7 +194,7 @@ namespace Paging
                 return ocspList;
             }
 
-            for (int i = 0; i < ocspArray.Size(); i += 2)
+            for (int i = 0; i < ocspArray.Size(); i++)
             {
                 PdfStream stream = ocspArray.GetAsStream(i);
                 OcspResp ocspResp;
@@ -253,6 +253,7 @@ namespace Paging
         private void VerifySignature()
         {
             this.signatureInfo = new PdfSignatureInfo();
+            this.status = FeatureFlags.Valid;
             FeatureFlags c = FeatureFlags.Valid;
             string d = null;
 
@@ -263,7 +264,7 @@ namespace Paging
                 // whichever document this.pdfDocument points to at that point.
                 using (PdfDocument pdfDoc = this.pdfDocument = new PdfDocument(new PdfReader(this.filePath)))
                 {
-                    this.pdfDocument.SetCloseReader(false);
+                    this.pdfDocument.SetCloseReader(true);
                     this.acroForm = PdfAcroForm.GetAcroForm(this.pdfDocument, true);
                     this.signatureUtil = new SignatureUtil(this.pdfDocument);
 
@@ -295,7 +296,7 @@ namespace Paging
                         // extracted revision, so revocation data appended by later revisions is
                         // still found.
                         this.dss = this.pdfDocument.GetCatalog().GetPdfObject().GetAsDictionary(PdfName.DSS);
-                        using (PdfReader reader = new PdfReader(this.signatureUtil.ExtractRevision(this.signatureName)))
+                        PdfReader reader = new PdfReader(this.signatureUtil.ExtractRevision(this.signatureName));
                         {
                             this.pdfDocument = new PdfDocument(reader, new DocumentProperties()); 
                             this.acroForm = PdfAcroForm.GetAcroForm(this.pdfDocument, true);
@@ -438,7 +439,7 @@ namespace Paging
                     }
 
                     cc.OnlineCheckingAllowed = OnlineCheckingAllowed;
-                    cc.OCSPCheckingAllowed = this.onlineCheckingAllowed;
+                    cc.OCSPCheckingAllowed = this.ocspCheckingAllowed;
                     try
                     {
                         if (cc.Verify() == 0)
@@ -517,7 +518,7 @@ namespace Paging
                                 }
 
                                 cc.OnlineCheckingAllowed = OnlineCheckingAllowed;
-                                cc.OCSPCheckingAllowed = this.onlineCheckingAllowed;
+                                cc.OCSPCheckingAllowed = this.ocspCheckingAllowed;
                                 try
                                 {
                                     if (cc.Verify() == 0)
