@@ -178,7 +178,7 @@ namespace VELTARA.PdfViewer
             {
                 if (workBook != null)
                 {
-                    workBook.Close(true, missingValue, missingValue);
+                    workBook.Close(false, missingValue, missingValue);
                     workBook = null;
                 }
                 if (excel != null)
