@@ -108,6 +108,8 @@ namespace VELTARA.PdfViewer
             // Every control in Panel2 is replaced, including any earlier page box and signature
             // labels.
             splitContainer.Panel2.SuspendLayout();
+            for (int i = splitContainer.Panel2.Controls.Count - 1; i >= 0; i--)
+                splitContainer.Panel2.Controls[i].Dispose();
             splitContainer.Panel2.Controls.Clear();
 
             var _pbDocument = new PictureBox();
@@ -188,6 +190,7 @@ namespace VELTARA.PdfViewer
                 additionalCrls);
 
             var _resultVerify = _frmVerifier.ShowDialog();
+            _frmVerifier.Dispose();
             ((Form)this.Parent).TopMost = true;
         }
 
@@ -324,7 +327,7 @@ namespace VELTARA.PdfViewer
                     if (_picDialog == null)
                         return;
                     // A press with no drag leaves selectionBounds empty, so nothing is raised.
-                    if (selectionBounds.IsEmpty)
+                    if (selectionBounds.Size.IsEmpty)
                         return;
                     var _ratioW = _picDialog.Image.Width / _size.Width;
                     var _ratioH = _picDialog.Image.Height / _size.Height;
