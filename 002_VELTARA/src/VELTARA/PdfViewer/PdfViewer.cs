@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
+using System.Runtime.InteropServices;
 using VELTARACrypto;
 
 namespace VELTARA.PdfViewer
@@ -84,6 +85,7 @@ namespace VELTARA.PdfViewer
         private Image signatureImage;
         private int signatureWidth = 205;
         private int signatureHeight = 103;
+        private Cursor zoomCursor;
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Panel toolbarPanel;
@@ -115,6 +117,9 @@ namespace VELTARA.PdfViewer
         private System.Windows.Forms.Button nextButton;
         #endregion
         #region CreateCursor
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr handle);
+
         // Create a View Cursor
         static public Cursor CreateCursor(Bitmap bmp, Size sz)
         {
@@ -122,7 +127,9 @@ namespace VELTARA.PdfViewer
             bmp = new Bitmap(bmp, sz);
             // With no argument, MakeTransparent uses the colour of the bottom-left pixel.
             bmp.MakeTransparent();         // Make the background color transparent.
-            return new Cursor(bmp.GetHicon());
+            Cursor cursor = new Cursor(bmp.GetHicon());
+            bmp.Dispose();
+            return cursor;
         }
         #endregion
 
@@ -133,13 +140,31 @@ namespace VELTARA.PdfViewer
         /// </summary>
         private void SetCursorForZoom(PictureBox pictureBox, float zoom)
         {
+            Cursor previous = pictureBox.Cursor;
             if (this.signatureImage == null)
             {
                 pictureBox.Cursor = Cursors.Hand;
+                ReleaseZoomCursor(previous);
                 return;
             }
-            Cursor cursor = CreateCursor(new Bitmap(this.signatureImage), new Size((int)(this.signatureWidth * zoom), (int)(this.signatureHeight * zoom)));
+            Cursor cursor;
+            using (Bitmap source = new Bitmap(this.signatureImage))
+            {
+                cursor = CreateCursor(source, new Size((int)(this.signatureWidth * zoom), (int)(this.signatureHeight * zoom)));
+            }
             pictureBox.Cursor = cursor;
+            ReleaseZoomCursor(previous);
+            this.zoomCursor = cursor;
+        }
+
+        private void ReleaseZoomCursor(Cursor previous)
+        {
+            if (previous != null && previous == this.zoomCursor)
+            {
+                this.zoomCursor = null;
+                DestroyIcon(previous.Handle);
+                previous.Dispose();
+            }
         }
 
         #region Properties
