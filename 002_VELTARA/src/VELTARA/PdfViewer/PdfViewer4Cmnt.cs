@@ -665,9 +665,10 @@ namespace VELTARA.PdfViewer
         {
             if (e.KeyChar == EmbeddedNumbers.ReadInt32(2915))
             {
-                // TryParse writes straight into _currentPage and stores 0 when the text is not a
-                // number. The range check below then applies.
-                bool res = int.TryParse(tbPage.Text, out this._currentPage);
+                // TryParse reads the typed number into a local, so _currentPage is only changed by
+                // the focus-lost handler after its range check.
+                int typedPage;
+                bool res = int.TryParse(tbPage.Text, out typedPage);
                 if (this._currentPage <= EmbeddedNumbers.ReadInt32(2919))
                 {
                     this._currentPage = EmbeddedNumbers.ReadInt32(2923);
@@ -697,6 +698,7 @@ namespace VELTARA.PdfViewer
                 // unchanged.
                 if (page > EmbeddedNumbers.ReadInt32(2935) && page <= this._TotalPages)
                 {
+                    this._minValPageSize = this._currentPage;
                     this._currentPage = page;
                     RefreshPage();
                 }
@@ -824,6 +826,7 @@ namespace VELTARA.PdfViewer
                 {
                     if (page > EmbeddedNumbers.ReadInt32(2975) && page <= this._TotalPages)
                     {
+                        this._minValPageSize = this._currentPage;
                         this._currentPage = page;
                         RefreshPage();
                     }
@@ -1614,7 +1617,12 @@ namespace VELTARA.PdfViewer
                 SetImageSuitable(ref pic, image);
                 ResizePictureBoxControl(ref pic, image);
                 ImageUtil.RecalcPageLocation(ref pic);
+                Image oldImage = pic.Image;
                 pic.Image = image;
+                if (oldImage != null && oldImage != image)
+                {
+                    oldImage.Dispose();
+                }
             }
         }
 
@@ -1654,7 +1662,22 @@ namespace VELTARA.PdfViewer
             this.splitContainer.Panel2.SuspendLayout();
             // Clearing the panel drops the previous canvas and every signature label, including
             // labels RefreshPage had moved into the old picture box.
+            List<Control> oldControls = new List<Control>();
+            foreach (Control oldControl in this.splitContainer.Panel2.Controls)
+            {
+                oldControls.Add(oldControl);
+            }
             this.splitContainer.Panel2.Controls.Clear();
+            foreach (Control oldControl in oldControls)
+            {
+                PictureBox oldPic = oldControl as PictureBox;
+                Image oldImage = oldPic != null ? oldPic.Image : null;
+                oldControl.Dispose();
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
+                }
+            }
             PictureBox _pictureBox = new PictureBox();
             _pictureBox.Name = EmbeddedStrings.ReadString(3664);
             this.splitContainer.Panel2.Controls.Add(_pictureBox);
