@@ -264,7 +264,15 @@ namespace VELTARA.PdfViewer
 				this.pdfPath = pdfFilename;
 				// Set before loading, and set again after fileLoaded handlers have run.
 				this.hasDocument = true;
-				this.LoadDocument(pdfFilename);
+				try
+				{
+					this.LoadDocument(pdfFilename);
+				}
+				catch
+				{
+					this.ResetViewer();
+					throw;
+				}
 				this.SetControlsEnabled(true);
 				if (this.fileLoaded != null)
 				{
