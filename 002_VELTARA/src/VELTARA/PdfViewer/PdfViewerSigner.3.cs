@@ -20,18 +20,18 @@ namespace VELTARA.PdfViewer
                 return;
 
             defaultDpi = currentPage;
-            currentPage += 5;
+            currentPage += 1;
             UpdateControlStates();
         }
 
         private void HandlePreviousPageClick(object sender, EventArgs e)
         {
             Application.DoEvents();
-            if (currentPage <= 5)
+            if (currentPage <= 1)
                 return;
 
             defaultDpi = currentPage;
-            currentPage -= 5;
+            currentPage -= 1;
             UpdateControlStates();
         }
 
@@ -45,6 +45,8 @@ namespace VELTARA.PdfViewer
                 var r = int.TryParse(pageNumberBox.Text, out currentPage);
                 if (currentPage <= 0)
                     currentPage = 1;
+                else if (currentPage > pageCount)
+                    currentPage = pageCount;
                 splitContainer.Panel2.Focus();
                 e.Handled = true;
             }
@@ -161,7 +163,7 @@ namespace VELTARA.PdfViewer
 
         private void RotateClockwise(object sender, EventArgs e)
         {
-            if ((int)Rotation < Enum.GetValues(typeof(ImageRotation)).Length)
+            if (Enum.IsDefined(typeof(ImageRotation), (int)Rotation + 90))
             {
                 Rotation = (ImageRotation)((int)Rotation + 90);
             }
