@@ -146,7 +146,7 @@ namespace VELTARA.PdfViewer {
 					}
                     else
                     {
-                        if (totalValidSign < 2)
+                        if (totalValidSign == 0)
                         {
                             totalValidSign = 2;
                         }
