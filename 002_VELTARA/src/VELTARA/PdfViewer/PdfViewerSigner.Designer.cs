@@ -93,7 +93,13 @@ namespace VELTARA.PdfViewer
         {
             // clear form
             splitContainer.Panel2.SuspendLayout();
+            Control[] oldControls = new Control[splitContainer.Panel2.Controls.Count];
+            splitContainer.Panel2.Controls.CopyTo(oldControls, 0);
             splitContainer.Panel2.Controls.Clear();
+            foreach (Control oldControl in oldControls)
+            {
+                oldControl.Dispose();
+            }
 
             PictureBox picImage = new PictureBox
             {
@@ -181,8 +187,10 @@ namespace VELTARA.PdfViewer
         private void ShowVerifier(string sigName)
         {
             ((Form)this.Parent).TopMost = false;
-            frmVerifier frm = new frmVerifier(pdfPath, sigName, allowOnlineChecking, allowOcspChecking, additionalCrls);
-            frm.ShowDialog();
+            using (frmVerifier frm = new frmVerifier(pdfPath, sigName, allowOnlineChecking, allowOcspChecking, additionalCrls))
+            {
+                frm.ShowDialog();
+            }
             ((Form)this.Parent).TopMost = true;
         }
 
@@ -387,7 +395,7 @@ namespace VELTARA.PdfViewer
                     List<SizeF> point = new List<SizeF>();
 
                     //collect the pages of one row
-                    for (int j = i; j < i + pointOn; j += 1)
+                    for (int j = i; j < i + pointOn && j < pageSizes.Length; j += 1)
                     {
                         point.Add(pageSizes[j]);
                         width += pageSizes[j].Width;
