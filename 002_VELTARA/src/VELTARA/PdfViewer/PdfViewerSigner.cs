@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Security.Cryptography.X509Certificates;
 using Image = System.Drawing.Image;
@@ -45,6 +46,10 @@ namespace VELTARA.PdfViewer
         private System.Drawing.Image signatureImage = null;
         private int signatureImageWidth;
         private int signatureImageHeight;
+        private HashSet<Cursor> ownedCursors = new HashSet<Cursor>();
+
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
         private IContainer components;
         private Panel headerPanel;
@@ -271,9 +276,20 @@ namespace VELTARA.PdfViewer
         /// </summary>
         public static Cursor CreateCursor(Bitmap bmp, Size sz)
         {
-            bmp = new Bitmap(bmp, sz);
-            bmp.MakeTransparent();
-            return new Cursor(bmp.GetHicon());
+            using (Bitmap scaled = new Bitmap(bmp, sz))
+            {
+                scaled.MakeTransparent();
+                return new Cursor(scaled.GetHicon());
+            }
+        }
+
+        private void AssignCursor(PictureBox pbox, Cursor curs)
+        {
+            Cursor old = pbox.Cursor;
+            pbox.Cursor = curs;
+            ownedCursors.Add(curs);
+            if (old != null && old != curs && ownedCursors.Remove(old))
+                DestroyIcon(old.Handle);
         }
 
         private void SetSignatureCursor(PictureBox pbox, float zoom)
@@ -290,16 +306,18 @@ namespace VELTARA.PdfViewer
             // zoom 1.5 gives 300x120, and 3 pixels at zoom 0.25 gives 0, which throws in
             // CreateCursor.
             Cursor curs = CreateCursor(bmp, new Size((int)((float)signatureImageWidth * zoom), (int)((float)signatureImageHeight * zoom)));
+            bmp.Dispose();
 
-            pbox.Cursor = curs;
+            AssignCursor(pbox, curs);
         }
 
         private void SetAddTextCursor(PictureBox pbox, float zoom)
         {
             Bitmap bmp = new Bitmap(Resources.icon_add_text_pointer_3);
             Cursor curs = CreateCursor(bmp, new Size((int)(EmbeddedNumbers.ReadSingle(6519) * zoom), (int)(EmbeddedNumbers.ReadSingle(6523) * zoom)));
+            bmp.Dispose();
 
-            pbox.Cursor = curs;
+            AssignCursor(pbox, curs);
         }
 
         /// <summary>
@@ -410,7 +428,17 @@ namespace VELTARA.PdfViewer
             this.splitContainer.Panel1Collapsed = true;
             // The page controls are removed before AutoScroll is reset, so the scroll range is
             // recomputed for an empty panel.
+            Control[] removed = new Control[this.splitContainer.Panel2.Controls.Count];
+            this.splitContainer.Panel2.Controls.CopyTo(removed, 0);
             this.splitContainer.Panel2.Controls.Clear();
+            foreach (Control c in removed)
+            {
+                if (c != this.emptyLabel && c != this.pagesPanel)
+                    c.Dispose();
+            }
+            foreach (Cursor c in this.ownedCursors)
+                DestroyIcon(c.Handle);
+            this.ownedCursors.Clear();
             this.splitContainer.Panel2.AutoScroll = true;
             SetControlsEnabled(EmbeddedNumbers.ReadInt32(6655) != 0);
 
