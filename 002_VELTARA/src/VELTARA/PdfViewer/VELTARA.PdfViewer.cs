@@ -140,6 +140,8 @@ namespace VELTARA.PdfViewer
 
                 if (currentPage <= 0)
                     currentPage = 1;
+                if (currentPage > pageCount)
+                    currentPage = pageCount;
 
                 splitContainer.Panel2.Focus();
                 e.Handled = true;
