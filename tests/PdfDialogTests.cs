@@ -55,6 +55,17 @@ namespace Tests
             }
             Assert.Equal("%PDF", Encoding.ASCII.GetString(File.ReadAllBytes(ca.File("letter-out.pdf")), 0, 4));
 
+            // an upper-case extension names a Word file too
+            MakeDocx(ca.File("upper.DOCX"), "Hello");
+            using (frmConverter converter = new frmConverter())
+            {
+                VSignTests.Get<TextBox>(converter, "txtWordFilePath").Text = ca.File("upper.DOCX");
+                VSignTests.Get<TextBox>(converter, "txtPdfFilePath").Text = ca.File("upper.pdf");
+                System.ComponentModel.DoWorkEventArgs work = new System.ComponentModel.DoWorkEventArgs(null);
+                VSignTests.Call(converter, "bgWorker_DoWork", null, work);
+                Assert.Null(work.Result);
+            }
+
             Exception missing = Assert.Throws<Exception>(() => PdfConverter.Excel2PDF(ca.File("missing.xlsx"), ca.File("missing.pdf")));
             Assert.StartsWith("Tập tin không tồn tại", missing.Message);
         }

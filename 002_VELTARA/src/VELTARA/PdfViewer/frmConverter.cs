@@ -31,7 +31,7 @@ namespace VELTARA.PdfViewer
                 if (!File.Exists(wordFilePath)) throw new Exception("File không tồn tại");
                 string extension = Path.GetExtension(wordFilePath);
                 string extensionList = ".docx .doc .xlsx .xls .pptx .ppt";
-                if (string.IsNullOrEmpty(extension) || !extensionList.Contains(extension))
+                if (string.IsNullOrEmpty(extension) || Array.IndexOf(extensionList.Split(' '), extension.ToLowerInvariant()) < 0)
                 {
                     throw new Exception("Định dạng file không hỗ trợ");
                 }
@@ -66,11 +66,11 @@ namespace VELTARA.PdfViewer
             {
                 try
                 {
-                    DialogResult confirmResult = MessageBox.Show((e.Result as Exception).Message, "Chuyển đổi", MessageBoxButtons.OK, MessageBoxIcon.Question);
+                    DialogResult confirmResult = MessageBox.Show((e.Result as Exception).Message, "Chuyển đổi", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 catch
                 {
-                    DialogResult confirmResult = MessageBox.Show("Không thể chuyển tệp tin sang định dạng PDF", "Chuyển đổi", MessageBoxButtons.OK, MessageBoxIcon.Question);
+                    DialogResult confirmResult = MessageBox.Show("Không thể chuyển tệp tin sang định dạng PDF", "Chuyển đổi", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
             else
