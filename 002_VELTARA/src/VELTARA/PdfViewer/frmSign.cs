@@ -548,11 +548,13 @@ namespace VELTARA.PdfViewer
                     int picWidth = lbProfilePreview.Width / 2 > lbProfilePreview.Height ?
                         lbProfilePreview.Height :
                         lbProfilePreview.Width / 2 - 0;
-                    Size real = TextRenderer.MeasureText(sb.ToString(),
-                        new System.Drawing.Font(Constants.PreviewFontName, fontsize,
-                            System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel),
-                        new Size(picWidth, picWidth - 10),
-                        TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
+                    Size real;
+                    using (System.Drawing.Font measureFont = new System.Drawing.Font(Constants.PreviewFontName, fontsize,
+                            System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel))
+                        real = TextRenderer.MeasureText(sb.ToString(),
+                            measureFont,
+                            new Size(picWidth, picWidth - 10),
+                            TextFormatFlags.WordBreak | TextFormatFlags.TextBoxControl);
                     if (real.Height > lbProfilePreview.Height || fontsize > 30)
                         break;
                     fontsize += 1f;
@@ -569,8 +571,11 @@ namespace VELTARA.PdfViewer
                 {
                     try
                     {
-                        picPreview.Image.Dispose();
-                        picPreview.Image = (Image)(prf.Image);
+                        Image newImage = (Image)(prf.Image);
+                        Image oldImage = picPreview.Image;
+                        picPreview.Image = newImage;
+                        if (oldImage != null && oldImage != newImage)
+                            oldImage.Dispose();
                     }
                     catch
                     { }
@@ -655,6 +660,7 @@ namespace VELTARA.PdfViewer
                     {
                         frmConfig myFrom = new frmConfig(true);
                         DialogResult result = myFrom.ShowDialog();
+                        myFrom.Dispose();
                         config = new Configuration.Configuration();
                         UpdateProfile();
                     }
@@ -769,7 +775,7 @@ namespace VELTARA.PdfViewer
                     }
                     ctrPdfSigning.Proxy = prx;
                 }
-                catch { }
+                catch { throw; }
 
                 ctrPdfSigning.Sign(sign_CurrentPage,
                     sign_llx, sign_lly, sign_width, sign_height, rotation);
