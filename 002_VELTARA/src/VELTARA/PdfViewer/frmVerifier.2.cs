@@ -48,9 +48,9 @@ namespace VELTARA.PdfViewer
 
                 checker.StartVerification();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                MessageBox.Show("Không thể xác thực chữ ký số: " + ex.Message, "Lỗi xác thực", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -233,7 +233,8 @@ namespace VELTARA.PdfViewer
             }
             catch (Exception ex)
             {
-
+                pictureBoxValid.Image = Resources.alert2;
+                labelValid.Text = "Không thể xác nhận chữ ký ";
             }
         }
 
