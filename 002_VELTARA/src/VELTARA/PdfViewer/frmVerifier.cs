@@ -130,8 +130,9 @@ namespace VELTARA.PdfViewer
                 verifyMulti.WorkCompleted += new RunWorkerCompletedEventHandler(verifyMulti_WorkerCompleted);
                 verifyMulti.StartVerification();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message, "Xác thực thất bại", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             finally
             {
@@ -245,6 +246,12 @@ namespace VELTARA.PdfViewer
         {
             try
             {
+                if (e.Error != null)
+                {
+                    PicValidChain.Image = Properties.Resources.alert2;
+                    label1.Text = e.Error.Message;
+                    return;
+                }
                 SignatureVerifier worker = (SignatureVerifier)sender;
 
                 DateTime dtSignTime;
@@ -265,7 +272,7 @@ namespace VELTARA.PdfViewer
                 lblSubjectName.Tag = certInfo;
                 lblSubjectName.Text = certInfo.ToString();
 
-                if (((int)worker.Status & (int)PdfSignatureValidity.Timestamp) == 0)
+                if (worker.SignatureInfo.IsTsp)
                 {
                     lblTsaDate.Text = string.Format("Dấu thời gian {0}", worker.SignatureInfo.TimestampDate.ToString("dd/MM/yyyy HH:mm:ss"));
                     groupTspInfo.Visible = true;
@@ -275,7 +282,7 @@ namespace VELTARA.PdfViewer
                     this.Size = this.MaximumSize;
                     this.Invalidate();
 
-                    label5.Text = string.Format("Thời điểm trên ngày giờ máy trạm lúc ký {0}", worker.SignatureInfo.TimestampDate.ToString("dd/MM/yyyy HH:mm:ss"));
+                    label5.Text = string.Format("Thời điểm trên ngày giờ máy trạm lúc ký {0}", worker.SignatureInfo.SignDate.ToString("dd/MM/yyyy HH:mm:ss"));
                     CertInfo tspCert = new CertInfo(worker.SignatureInfo.TSACertificate);
                     lklTsaName.Text = tspCert.ToString();
                     lklTsaName.Tag = tspCert;
@@ -292,7 +299,7 @@ namespace VELTARA.PdfViewer
                 if ((worker.Status & CertificateExceptionCode.CERT_EXPIRED) != 0)
                 {
                     PicValidChain.Image = Properties.Resources.alert2;
-                    label1.Text = "Chứng nhận còn hiệu lực";
+                    label1.Text = "Chứng thư số hết hạn hoặc chưa hợp lệ";
                 }
                 else if (worker.Status == CertificateExceptionCode.NoError)
                 {
@@ -310,8 +317,10 @@ namespace VELTARA.PdfViewer
                     label1.Text = "Chứng nhận có vấn đề: ";
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                PicValidChain.Image = Properties.Resources.alert2;
+                label1.Text = ex.Message;
             }
         }
 
