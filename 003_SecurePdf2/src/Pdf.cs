@@ -361,7 +361,10 @@ namespace SecurePdf2
             // Already signed documents are refused because this path rewrites the whole file
             // rather than appending to it.
             if (reader.AcroFields.GetSignatureNames().Count > 0)
+            {
+                reader.Close();
                 throw new VELTARAException("Không thể thực hiện mã hóa tài liệu pdf đã được ký!", 0);
+            }
             FileStream fs = null;
             PdfStamper stp = null;
             try
