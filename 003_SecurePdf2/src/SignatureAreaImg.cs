@@ -60,13 +60,20 @@ namespace SecurePdf2
             Bitmap background = new Bitmap(Properties.Resources.sigBg1);
             Image resized = new Bitmap(background, new Size(220, 60));
             Bitmap result = new Bitmap(resized);
+            resized.Dispose();
             Graphics graphics = Graphics.FromImage(result);
             SolidBrush brush = new SolidBrush(Color.Blue);
             if (!isSignature)
+            {
+                brush.Dispose();
                 brush = new SolidBrush(Color.Gray);
+            }
             // DrawString at a point does not wrap, so lines wider than 218 pixels are cut off at
             // the bitmap edge.
-            graphics.DrawString(text, new Font("Tahoma", 10f, FontStyle.Regular), brush, new PointF(2f, 2f));
+            Font font = new Font("Tahoma", 10f, FontStyle.Regular);
+            graphics.DrawString(text, font, brush, new PointF(2f, 2f));
+            font.Dispose();
+            brush.Dispose();
             graphics.Dispose();
             background.Dispose();
             return result;
