@@ -149,7 +149,7 @@ namespace TrayIcon
                 XMLSigner.SignatureMethodType = 0;
                 XMLSigner.SignatureMethod = 2;
                 XMLSigner.References = references;
-                XMLSigner.IncludeKey = true;
+                XMLSigner.IncludeKey = includekey;
                 TElX509Certificate cert = certificate;
                 if (XMLSigner.SignatureType == 2 && nodereference != null && nodereference.URI == "")
                 {
@@ -252,6 +252,8 @@ namespace TrayIcon
                 }
 
             }
+            else
+                return 2;
             SaveXML();
             return 0;
         }
