@@ -43,6 +43,7 @@ namespace vSign.Version2
             decrypter.CertStorage = store;
 
             System.IO.FileStream inStream = null, outStream = null;
+            bool completed = false;
             try
             {
                 try
@@ -82,11 +83,16 @@ namespace vSign.Version2
                     default:
                         throw new VELTARAException("Quá trình giải mã thất bại", 7);
                 }
+                completed = true;
             }
             finally
             {
                 if (inStream != null) inStream.Close();
-                if (outStream != null) outStream.Close();
+                if (outStream != null)
+                {
+                    outStream.Close();
+                    if (!completed) System.IO.File.Delete(this.decryptedFile);
+                }
             }
         }
     }
