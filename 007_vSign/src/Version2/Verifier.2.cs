@@ -276,7 +276,7 @@ namespace vSign.Version2
         /// </summary>
         public void CheckSignedCert()
         {
-            DateTime checkingTime = tspTime == DateTime.MinValue ? signingTime : tspTime;
+            DateTime checkingTime = tspTime == DateTime.MinValue ? DateTime.Now : tspTime;
             int recResult = CertChecking(signedCert, this.proxy, crlUrl, checkingTime);
            
             string error = string.Empty;
@@ -390,7 +390,7 @@ namespace vSign.Version2
             index = -2;
 
             storageInner.SystemStores.Text = @"CA";
-            if (!(index == -1))
+            while (!(index == -1))
             {
                 index = storageInner.GetIssuerCertificate(cert);
                 if (!(index < 0))
@@ -400,7 +400,7 @@ namespace vSign.Version2
                     storageInner.Validate(cert, ref result, checkingTime);
                     if (result != 0)
                     {
-                        isRootCert = false;
+                        return 7;
                     }
                 }
                 else
@@ -429,7 +429,7 @@ namespace vSign.Version2
                         storageOuter.Validate(cert, ref result, checkingTime);
                         if (result != 0)
                         {
-                            isRootCert = false;
+                            return 7;
                         }
                     }
                     else
@@ -503,7 +503,7 @@ namespace vSign.Version2
                     return 8;
                 }
             }
-            return 0;
+            return isRootCert ? 0 : 8;
         }
         /// <summary>
         /// Kiem tra trang thai chung thu so
@@ -511,6 +511,8 @@ namespace vSign.Version2
 
         public static int CheckCRL(TElX509Certificate Cert, TElX509Certificate CertCheckSignedCRL, DateTime TimeChecking,string crlUrl,WebProxy proxy)
         {
+            try
+            {
             string link = ExtensionEncoder.GetDistributionPointValue(Cert.Extensions.CRLDistributionPoints).ToString();
             if (link.LastIndexOf("URI=") - 4 < 0)
             {
@@ -526,8 +528,6 @@ namespace vSign.Version2
             nameFileCrl = nameFileCrl.Replace("\r\n", "");
             TElCertificateRevocationList CRL = new TElCertificateRevocationList();
             
-            try
-            {
                 string DirectoryCrlPath = VELTARAUtiles.CrlDirectory;
                 DirectoryInfo di = new DirectoryInfo(DirectoryCrlPath);
                 if (!di.Exists) Directory.CreateDirectory(DirectoryCrlPath);
