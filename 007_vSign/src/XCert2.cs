@@ -86,31 +86,46 @@ namespace vSign
             store.Open(OpenFlags.ReadWrite);
             X509Certificate2 xcert = null;
             XCert2 signCert2 = null;
-            X509Certificate2Enumerator crts = store.Certificates.GetEnumerator();
-            while (crts.MoveNext())
+            X509Certificate2Enumerator crts = null;
+            try
             {
-                xcert = crts.Current;
-                signCert2 = new XCert2(xcert);
-                if ((signCert2.KeyUsages & X509KeyUsageFlags.NonRepudiation) != 0 || (signCert2.KeyUsages & X509KeyUsageFlags.DataEncipherment) != 0)
+                crts = store.Certificates.GetEnumerator();
+                while (crts.MoveNext())
                 {
-                    if (signCert2.ToString() == certStr)
-                        return signCert2;
+                    xcert = crts.Current;
+                    signCert2 = new XCert2(xcert);
+                    if ((signCert2.KeyUsages & X509KeyUsageFlags.NonRepudiation) != 0 || (signCert2.KeyUsages & X509KeyUsageFlags.DataEncipherment) != 0)
+                    {
+                        if (signCert2.ToString() == certStr)
+                            return signCert2;
+                    }
                 }
+            }
+            finally
+            {
+                store.Close();
             }
 
 
             store = new X509Store(StoreName.AddressBook);
             store.Open(OpenFlags.ReadWrite);
-            crts = store.Certificates.GetEnumerator();
-            while (crts.MoveNext())
+            try
             {
-                xcert = crts.Current;
-                signCert2 = new XCert2(xcert);
-                if ((signCert2.KeyUsages & X509KeyUsageFlags.NonRepudiation) != 0 || (signCert2.KeyUsages & X509KeyUsageFlags.DataEncipherment) != 0)
+                crts = store.Certificates.GetEnumerator();
+                while (crts.MoveNext())
                 {
-                    if (signCert2.ToString() == certStr)
-                        return signCert2;
+                    xcert = crts.Current;
+                    signCert2 = new XCert2(xcert);
+                    if ((signCert2.KeyUsages & X509KeyUsageFlags.NonRepudiation) != 0 || (signCert2.KeyUsages & X509KeyUsageFlags.DataEncipherment) != 0)
+                    {
+                        if (signCert2.ToString() == certStr)
+                            return signCert2;
+                    }
                 }
+            }
+            finally
+            {
+                store.Close();
             }
             return null;
         }
