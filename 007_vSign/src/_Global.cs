@@ -95,8 +95,12 @@ namespace vSign
                 {
                     HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(fileUrl);
                     webRequest.Credentials = CredentialCache.DefaultCredentials;
+                    wc.Credentials = CredentialCache.DefaultCredentials;
                     if (proxy != null)
+                    {
                         webRequest.Proxy = proxy;
+                        wc.Proxy = proxy;
+                    }
                     // 30000 ms is 30 seconds and applies only to this header request.
                     webRequest.Timeout = 30000;
                     HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
