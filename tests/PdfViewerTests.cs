@@ -71,6 +71,16 @@ namespace Tests
                 for (int i = 0; i < 4; i++)
                     VSignTests.Call(viewer, "btnRotate_Click", null, System.EventArgs.Empty);
                 Assert.Equal(ImageRotation.None, viewer.Rotation);
+
+                // a press in comment mode without a drag adds no comment
+                int comments = 0;
+                viewer.CommentAdded += (s, e) => comments++;
+                picture = (PictureBox)viewer.Controls.Find("picImage", true)[0];
+                MouseEventArgs press = new MouseEventArgs(MouseButtons.Left, 1, 50, 50, 0);
+                VSignTests.Call(viewer, "btnAddComment_Click", null, System.EventArgs.Empty);
+                VSignTests.Call(viewer, "picImage_MouseDown", picture, press);
+                VSignTests.Call(viewer, "picImage_MouseUp", picture, press);
+                Assert.Equal(0, comments);
             }
         }
     }

@@ -230,6 +230,8 @@ namespace VELTARA.PdfViewer
             txtPageNumber.Text = "0";
             lblTotalPage.Text = "/0";
             pdfSplitter.Panel1Collapsed = true;
+            for (int i = pdfSplitter.Panel2.Controls.Count - 1; i >= 0; i--)
+                pdfSplitter.Panel2.Controls[i].Dispose();
             pdfSplitter.Panel2.Controls.Clear();
             pdfSplitter.Panel2.AutoScroll = true;
             EnablePdfControl(false);
@@ -724,6 +726,8 @@ namespace VELTARA.PdfViewer
         private void CreatePageControls()
         {
             pdfSplitter.Panel2.SuspendLayout();
+            for (int i = pdfSplitter.Panel2.Controls.Count - 1; i >= 0; i--)
+                pdfSplitter.Panel2.Controls[i].Dispose();
             pdfSplitter.Panel2.Controls.Clear();
             var pic = new PictureBox();
             pic.Name = "picImage";
@@ -787,7 +791,8 @@ namespace VELTARA.PdfViewer
         private void DoVerifySignature(string fieldName)
         {
             ((Form)Parent).TopMost = false;
-            DialogResult dialogResult = new frmVerifier(this.CurrentFilename, fieldName, _allowOnlineCheck, _additionalCrl){ AdditionalCerts = this.AdditionalCerts }.ShowDialog();
+            using (frmVerifier verifier = new frmVerifier(this.CurrentFilename, fieldName, _allowOnlineCheck, _additionalCrl){ AdditionalCerts = this.AdditionalCerts })
+                verifier.ShowDialog();
             ((Form)Parent).TopMost = true;
         }
 
@@ -856,7 +861,7 @@ namespace VELTARA.PdfViewer
                 {
                     var sz = GOriginalPgSize(this.CurrentPageIndex);
                     if (pic == null) return;
-                    if (_curSel.IsEmpty)
+                    if (_curSel.Size.IsEmpty)
                         return;
 
                     var pw = pic.Image.Width / sz.Width;

@@ -437,6 +437,8 @@ namespace VELTARA.PdfViewer
             splitContainer1.Panel1Collapsed = true;
 
             //Control must dispose after uses, otherwise will cause overuse memory or may cause the programme hanged.
+            for (int i = splitContainer1.Panel2.Controls.Count - 1; i >= 0; i--)
+                splitContainer1.Panel2.Controls[i].Dispose();
             splitContainer1.Panel2.Controls.Clear();
             splitContainer1.Panel2.AutoScroll = true;
 
@@ -1008,6 +1010,8 @@ namespace VELTARA.PdfViewer
         private void ShowAdditionalSignature()
         {
             splitContainer1.Panel2.SuspendLayout();
+            for (int i = splitContainer1.Panel2.Controls.Count - 1; i >= 0; i--)
+                splitContainer1.Panel2.Controls[i].Dispose();
             splitContainer1.Panel2.Controls.Clear();
 
             //Add Picture Box inside splitContainer1 panel 2
@@ -1104,10 +1108,11 @@ namespace VELTARA.PdfViewer
         {
             ((Form)this.Parent).TopMost = false;
 
-            new frmVerifier(currentFile, name, allowOnlineChecking, cRLsPath)
+            using (frmVerifier verifier = new frmVerifier(currentFile, name, allowOnlineChecking, cRLsPath)
             {
                 AdditionalCerts = this.certsPath
-            }.ShowDialog();
+            })
+                verifier.ShowDialog();
             ((Form)this.Parent).TopMost = true;
         }
         #endregion
@@ -1335,7 +1340,7 @@ namespace VELTARA.PdfViewer
                 if (pictureBox == null)
                     return;
 
-                if (rectPosition.IsEmpty)
+                if (rectPosition.Size.IsEmpty)
                     return;
 
                 float xPdfToImage = pictureBox.Image.Width / pageInfo.Width;

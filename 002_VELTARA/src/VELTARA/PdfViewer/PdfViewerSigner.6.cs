@@ -331,6 +331,8 @@ namespace VELTARA.PdfViewer
             txtCurrentPage.Text = EmbeddedResources.ReadPackedString(4349);
             lblLastPage.Text = EmbeddedResources.ReadPackedString(4352);
             splitContainer1.Panel1Collapsed = true;
+            for (int i = splitContainer1.Panel2.Controls.Count - 1; i >= 0; i--)
+                splitContainer1.Panel2.Controls[i].Dispose();
             splitContainer1.Panel2.Controls.Clear();
             splitContainer1.Panel2.AutoScroll = true;
             ToggleMenuLeftRight(false);
@@ -866,6 +868,8 @@ namespace VELTARA.PdfViewer
         private void CreatePageControls()
         {
             splitContainer1.Panel2.SuspendLayout();
+            for (int i = splitContainer1.Panel2.Controls.Count - 1; i >= 0; i--)
+                splitContainer1.Panel2.Controls[i].Dispose();
             splitContainer1.Panel2.Controls.Clear();
 
             PictureBox picBox = new PictureBox();
@@ -1486,6 +1490,7 @@ namespace VELTARA.PdfViewer
                 AdditionalCerts = AdditionalCerts,
             };
             VerifyScreen.ShowDialog();
+            VerifyScreen.Dispose();
             ((Form)this.Parent).TopMost = true;
         }
 
