@@ -31,7 +31,7 @@ namespace VELTARA.PdfViewer
             currentPage = 1;
             renderer = null;
             pageCount = 1;
-            defaultDpi = EmbeddedNumbers.ReadInt32(4327);
+            previousPage = EmbeddedNumbers.ReadInt32(4327);
             pages = null;
             savedZoomType = ZoomType.Manual;
             isDocumentOpen = false;
@@ -343,7 +343,7 @@ namespace VELTARA.PdfViewer
             currentPage = 1;
             renderer = null;
             pageCount = 1;
-            defaultDpi = EmbeddedNumbers.ReadInt32(4467);
+            previousPage = EmbeddedNumbers.ReadInt32(4467);
             pages = null;
             savedZoomType = ZoomType.Manual;
             isDocumentOpen = false;
@@ -438,7 +438,7 @@ namespace VELTARA.PdfViewer
             PictureBox Image = FindPageBox(currentPage.ToString());
             // Signature overlays are only placed in this branch; otherwise the existing image is
             // just set again.
-            if (this.defaultDpi != this.currentPage)
+            if (this.previousPage != this.currentPage)
             {
                 UpdateNavigationButtons();
                 RefreshPageControls();

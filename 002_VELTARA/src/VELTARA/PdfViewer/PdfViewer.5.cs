@@ -14,7 +14,7 @@ namespace VELTARA.PdfViewer
 {
     public class PdfViewer : UserControl
     {
-        private int _curIndx = -1;
+        private int _previousPage = -1;
         private float _zoomStep = 0.25f;
         private float _minZoom = 0.15f;
         private float _maxZoom = 6.0f;
@@ -223,7 +223,7 @@ namespace VELTARA.PdfViewer
             _currentPageIndex = 0;
             _reader = null;
             TotalPages = 0;
-            _curIndx = -1;
+            _previousPage = -1;
             Pages = null;
             _zoomType = ZoomType.Fixed;
             _pdfLoaded = false;
@@ -442,7 +442,7 @@ namespace VELTARA.PdfViewer
             _currentPageIndex = 0;
             _reader = null;
             TotalPages = 0;
-            _curIndx = -1;
+            _previousPage = -1;
             Pages = null;
             _zoomType = ZoomType.Fixed;
             _pdfLoaded = false;
@@ -513,7 +513,7 @@ namespace VELTARA.PdfViewer
             _curSel = Rectangle.Empty;
 
             var pic = GLocalPictureBox(CurrentPageIndex.ToString());
-            if (_curIndx != CurrentPageIndex)
+            if (_previousPage != CurrentPageIndex)
             {
                 UpdateNavigation();
                 UpdatePageInfo();
@@ -1041,7 +1041,7 @@ namespace VELTARA.PdfViewer
         {
             if (e.KeyChar == '\r')
             {
-                _curIndx = CurrentPageIndex;
+                _previousPage = CurrentPageIndex;
                 int.TryParse(txtPageNumber.Text, out _currentPageIndex);
                 if (CurrentPageIndex <= 0)
                 {
@@ -1066,7 +1066,7 @@ namespace VELTARA.PdfViewer
                 if (pageNum > 0 && pageNum <= this.TotalPages)
                 {
                     if (pageNum != CurrentPageIndex)
-                        _curIndx = CurrentPageIndex;
+                        _previousPage = CurrentPageIndex;
                     _currentPageIndex = pageNum;
                     PerformPageChange();
                 }
@@ -1488,7 +1488,7 @@ namespace VELTARA.PdfViewer
                 return;
             }
 
-            _curIndx = CurrentPageIndex;
+            _previousPage = CurrentPageIndex;
             _currentPageIndex += 1;
             PerformPageChange();
         }
@@ -1501,7 +1501,7 @@ namespace VELTARA.PdfViewer
                 return;
             }
 
-            _curIndx = CurrentPageIndex;
+            _previousPage = CurrentPageIndex;
             _currentPageIndex -= 1;
             PerformPageChange();
         }
@@ -1514,7 +1514,7 @@ namespace VELTARA.PdfViewer
                 return;
             }
 
-            _curIndx = CurrentPageIndex;
+            _previousPage = CurrentPageIndex;
             _currentPageIndex = this.TotalPages;
             PerformPageChange();
         }

@@ -28,7 +28,7 @@ namespace VELTARA.PdfViewer
         #region Constructors
         public PdfViewer()
         {
-            this.defaultDpi = 96;
+            this.previousPage = 96;
             // The f suffix makes this float division, giving 0.05. Integer 5/100 would give 0.
             this.zoomStep = 5/100f;
             this.minZoomFactor = 11/100f;
@@ -56,7 +56,7 @@ namespace VELTARA.PdfViewer
         private bool isDocumentOpen;
         private bool canGoBack;
         private bool canGoForward;
-        private int defaultDpi;
+        private int previousPage;
         private float zoomStep;
         private float minZoomFactor;
         private float maxZoomFactor;

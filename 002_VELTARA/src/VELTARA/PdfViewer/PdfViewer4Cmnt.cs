@@ -17,7 +17,7 @@ namespace VELTARA.PdfViewer
         private bool _fileLoaded;
         private bool _isSignatureMode;
         private Rectangle _selectedArea;
-        private int _minValPageSize;
+        private int _previousPage;
         private float _zoomStep;
         private float _minZoomFactor;
         private float _maxZoomFactor;
@@ -72,7 +72,7 @@ namespace VELTARA.PdfViewer
         public PdfViewer4Cmnt()
         {
             _selectedArea = Rectangle.Empty;
-            this._minValPageSize = EmbeddedNumbers.ReadInt32(4175);
+            this._previousPage = EmbeddedNumbers.ReadInt32(4175);
             this._zoomStep = EmbeddedNumbers.ReadSingle(4179);
             this._minZoomFactor = EmbeddedNumbers.ReadSingle(4183);
             this._maxZoomFactor = EmbeddedNumbers.ReadSingle(4187);
@@ -319,7 +319,7 @@ namespace VELTARA.PdfViewer
             this._currentPage = EmbeddedNumbers.ReadInt32(2355);
             this._PagesViewer = null;
             this._TotalPages = EmbeddedNumbers.ReadInt32(2359);
-            this._minValPageSize = EmbeddedNumbers.ReadInt32(2363);
+            this._previousPage = EmbeddedNumbers.ReadInt32(2363);
             this._Pages = null;
             this._ZoomType = (ZoomType)EmbeddedNumbers.ReadInt32(2367);
             this._fileLoaded = EmbeddedNumbers.ReadInt32(2371) != 0;
@@ -605,7 +605,7 @@ namespace VELTARA.PdfViewer
             this._currentPage = EmbeddedNumbers.ReadInt32(2495);
             this._PagesViewer = null;
             this._TotalPages = EmbeddedNumbers.ReadInt32(2499);
-            this._minValPageSize = EmbeddedNumbers.ReadInt32(2503);
+            this._previousPage = EmbeddedNumbers.ReadInt32(2503);
             this._Pages = null;
             this._ZoomType = (ZoomType)EmbeddedNumbers.ReadInt32(2507);
             this._fileLoaded = EmbeddedNumbers.ReadInt32(2511) != 0;
@@ -644,7 +644,7 @@ namespace VELTARA.PdfViewer
                 return;
             }
             // This records the page being left, which makes RefreshPage render the new page.
-            this._minValPageSize = this._currentPage;
+            this._previousPage = this._currentPage;
             this._currentPage += EmbeddedNumbers.ReadInt32(2903);
             RefreshPage();
         }
@@ -656,7 +656,7 @@ namespace VELTARA.PdfViewer
             {
                 return;
             }
-            this._minValPageSize = this._currentPage;
+            this._previousPage = this._currentPage;
             this._currentPage -= EmbeddedNumbers.ReadInt32(2911);
             RefreshPage();
         }
@@ -698,7 +698,7 @@ namespace VELTARA.PdfViewer
                 // unchanged.
                 if (page > EmbeddedNumbers.ReadInt32(2935) && page <= this._TotalPages)
                 {
-                    this._minValPageSize = this._currentPage;
+                    this._previousPage = this._currentPage;
                     this._currentPage = page;
                     RefreshPage();
                 }
@@ -826,7 +826,7 @@ namespace VELTARA.PdfViewer
                 {
                     if (page > EmbeddedNumbers.ReadInt32(2975) && page <= this._TotalPages)
                     {
-                        this._minValPageSize = this._currentPage;
+                        this._previousPage = this._currentPage;
                         this._currentPage = page;
                         RefreshPage();
                     }
@@ -842,7 +842,7 @@ namespace VELTARA.PdfViewer
             {
                 return;
             }
-            this._minValPageSize = this._currentPage;
+            this._previousPage = this._currentPage;
             // This handler is wired to btnLastPage and jumps straight to the last page.
             this._currentPage = this._TotalPages;
             RefreshPage();
@@ -1421,11 +1421,11 @@ namespace VELTARA.PdfViewer
 
             PictureBox pic = FindPictureBox(this._currentPage.ToString());
             // This is the only check that decides whether a page is re-rendered. The navigation
-            // handlers copy the page being left into _minValPageSize before they change
+            // handlers copy the page being left into _previousPage before they change
             // _currentPage, so a real page change fails this test and goes through LoadImage. If
             // the two values are equal, only the existing image is re-fitted at the end of the
             // method and the renderer is not called.
-            if (this._minValPageSize != this._currentPage)
+            if (this._previousPage != this._currentPage)
             {
                 MinMax();
                 DisplayCurrentPage();

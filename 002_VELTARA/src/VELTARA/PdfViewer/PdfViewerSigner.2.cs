@@ -237,7 +237,7 @@ namespace VELTARA.PdfViewer
 			this.currentPage = 1;
 			this.renderedDocument = null;
 			this.pageCount = 1;
-			this.defaultDpi = 1;
+			this.previousPage = 1;
 			this.pageInfos = null;
 			this.zoomMode = ZoomType.None;
 			this.hasDocument = false;
@@ -321,8 +321,8 @@ namespace VELTARA.PdfViewer
 			this.addDateButton.Enabled = this.isSelectionActive;
 			PictureBox picturebox = this.FindPageBox(this.currentPage.ToString());
 			// Pages are re-rendered and signature labels repositioned only when currentPage
-			// differs from defaultDpi; otherwise the current image is reapplied as it is.
-			if (this.defaultDpi != this.currentPage)
+			// differs from previousPage; otherwise the current image is reapplied as it is.
+			if (this.previousPage != this.currentPage)
 			{
 				this.UpdatePageButtons();
 				this.UpdatePageStatus();

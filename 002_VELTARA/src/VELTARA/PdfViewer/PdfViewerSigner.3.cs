@@ -19,7 +19,7 @@ namespace VELTARA.PdfViewer
             if (currentPage >= pageCount)
                 return;
 
-            defaultDpi = currentPage;
+            previousPage = currentPage;
             currentPage += 1;
             UpdateControlStates();
         }
@@ -30,7 +30,7 @@ namespace VELTARA.PdfViewer
             if (currentPage <= 1)
                 return;
 
-            defaultDpi = currentPage;
+            previousPage = currentPage;
             currentPage -= 1;
             UpdateControlStates();
         }
@@ -241,7 +241,7 @@ namespace VELTARA.PdfViewer
             if (currentPage >= pageCount)
                 return;
 
-            defaultDpi = currentPage;
+            previousPage = currentPage;
             currentPage = pageCount;
             UpdateControlStates();
         }

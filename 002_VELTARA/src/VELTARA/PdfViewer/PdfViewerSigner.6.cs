@@ -68,7 +68,7 @@ namespace VELTARA.PdfViewer
         private Button btnCloseSignatures;
         private TreeView tvSignatures;
 
-        private int currentScroll = -1;
+        private int previousPage = -1;
 
         private float _zoomStepFactor = 0.25F;
         private float _minZoomFactor = 0.15F;
@@ -324,7 +324,7 @@ namespace VELTARA.PdfViewer
             _currentPageIndex = 0;
             loader = null;
             TotalPages = 0;
-            currentScroll = -1;
+            previousPage = -1;
             _pageSizes = null;
             _zoomType = VELTARA.PdfViewer.ZoomType.Fixed;
             _isFileOpened = false;
@@ -607,7 +607,7 @@ namespace VELTARA.PdfViewer
             _currentPageIndex = 0;
             loader = null;
             TotalPages = 0;
-            currentScroll = -1;
+            previousPage = -1;
             _pageSizes = null;
             _zoomType = VELTARA.PdfViewer.ZoomType.Fixed;
             _isFileOpened = false;
@@ -689,7 +689,7 @@ namespace VELTARA.PdfViewer
             btnNum.Enabled = true;
             btnSignatures.Enabled = true;
             PictureBox picBox = m_GetPictureBoxInPanel(_currentPageIndex.ToString());
-            if (currentScroll != _currentPageIndex)
+            if (previousPage != _currentPageIndex)
             {
                 UpdateNavigationButtons();
                 UpdatePageLabel();
@@ -910,7 +910,7 @@ namespace VELTARA.PdfViewer
             {
                 return;
             }
-            currentScroll = _currentPageIndex;
+            previousPage = _currentPageIndex;
             _currentPageIndex--;
             SetButtonsEnabled();
         }
@@ -922,7 +922,7 @@ namespace VELTARA.PdfViewer
             {
                 return;
             }
-            currentScroll = _currentPageIndex;
+            previousPage = _currentPageIndex;
             _currentPageIndex++;
             SetButtonsEnabled();
         }
@@ -932,7 +932,7 @@ namespace VELTARA.PdfViewer
 
             if (e.KeyChar == '\r')
             {
-                currentScroll = _currentPageIndex;
+                previousPage = _currentPageIndex;
                 bool rs = int.TryParse(txtCurrentPage.Text, out _currentPageIndex);
 
                 if (_currentPageIndex <= 0)
@@ -964,7 +964,7 @@ namespace VELTARA.PdfViewer
                 if (temp > 0 && temp <= TotalPages)
                 {
                     if (temp != _currentPageIndex)
-                        currentScroll = _currentPageIndex;
+                        previousPage = _currentPageIndex;
                     _currentPageIndex = temp;
                     SetButtonsEnabled();
                 }
@@ -1431,7 +1431,7 @@ namespace VELTARA.PdfViewer
             {
                 return;
             }
-            currentScroll = _currentPageIndex;
+            previousPage = _currentPageIndex;
             _currentPageIndex = TotalPages;
             SetButtonsEnabled();
 

@@ -17,7 +17,7 @@ namespace VELTARA.PdfViewer
         private ThumbnailBuilder renderedDocument;
         private bool hasDocument;
         private bool isSelectionActive;
-        private int defaultDpi;
+        private int previousPage;
         private float zoomStep;
         private float minZoom;
         private float maxZoom;
@@ -86,7 +86,7 @@ namespace VELTARA.PdfViewer
         {
             // Defaults are read before InitializeComponent, so the designer code and the first
             // enable state already see them.
-            this.defaultDpi = EmbeddedNumbers.ReadInt32(8703);
+            this.previousPage = EmbeddedNumbers.ReadInt32(8703);
             this.zoomStep = EmbeddedNumbers.ReadSingle(8707);
             this.minZoom = EmbeddedNumbers.ReadSingle(8711);
             this.maxZoom = EmbeddedNumbers.ReadSingle(8715);
@@ -416,7 +416,7 @@ namespace VELTARA.PdfViewer
             // both, so the rendered pages can be reclaimed at once.
             this.renderedDocument = null;
             this.pageCount = 0;
-            this.defaultDpi = EmbeddedNumbers.ReadInt32(6635);
+            this.previousPage = EmbeddedNumbers.ReadInt32(6635);
             this.pageInfos = null;
             // The field is written directly, bypassing the ZoomType setter, so ZoomTypeChanged is
             // not raised on close.

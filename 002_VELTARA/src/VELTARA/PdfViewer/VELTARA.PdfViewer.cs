@@ -108,7 +108,7 @@ namespace VELTARA.PdfViewer
             if (currentPage >= pageCount)
                 return;
 
-            defaultDpi = currentPage;
+            previousPage = currentPage;
 
             currentPage += EmbeddedNumbers.ReadInt32(4919);
 
@@ -122,7 +122,7 @@ namespace VELTARA.PdfViewer
             if (currentPage <= 1)
                 return;
 
-            defaultDpi = currentPage;
+            previousPage = currentPage;
 
             currentPage -= EmbeddedNumbers.ReadInt32(4927);
 
@@ -317,7 +317,7 @@ namespace VELTARA.PdfViewer
             Application.DoEvents();
             if (currentPage >= pageCount)
                 return;
-            defaultDpi = currentPage;
+            previousPage = currentPage;
 
             currentPage = pageCount;
             RefreshPageView();
