@@ -373,7 +373,7 @@ namespace VELTARA.PdfViewer
             }
             try
             {
-                previousButton.Visible = addSign;
+                signButton.Visible = addSign;
                 ResetViewer();
                 currentFileName = pdfFilename;
                 isDocumentOpen = EmbeddedNumbers.ReadInt32(4487) != 0;
@@ -389,7 +389,7 @@ namespace VELTARA.PdfViewer
                 {
                     // With addSign false, the invalidate action runs once loading has finished and
                     // fileLoaded has been raised.
-                    OnInvalidateClick(null, null);
+                    OnVerifyClick(null, null);
                 }
             }
             catch (AccessViolationException e)
@@ -431,8 +431,8 @@ namespace VELTARA.PdfViewer
         {
             this.canGoBack = false;
             this.canGoForward = false;
-            this.previousButton.Enabled = EmbeddedNumbers.ReadInt32(4519) != 0;
-            this.nextButton.Enabled = EmbeddedNumbers.ReadInt32(4523) != 0;
+            this.signButton.Enabled = EmbeddedNumbers.ReadInt32(4519) != 0;
+            this.commentButton.Enabled = EmbeddedNumbers.ReadInt32(4523) != 0;
             this.verifyButton.Enabled = EmbeddedNumbers.ReadInt32(4527) != 0;
             this.selectionBounds = Rectangle.Empty;
             PictureBox Image = FindPageBox(currentPage.ToString());

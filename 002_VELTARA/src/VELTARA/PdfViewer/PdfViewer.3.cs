@@ -12,8 +12,8 @@ namespace VELTARA.PdfViewer
     public partial class PdfViewer : UserControl
     {
         /// <summary>
-        /// Keeps currentPage within 0..pageCount and disables zoomInButton at the upper end and
-        /// zoomOutButton at 0. When pageCount is 0, currentPage becomes 0 and both buttons end up
+        /// Keeps currentPage within 0..pageCount and disables nextButton at the upper end and
+        /// previousButton at 0. When pageCount is 0, currentPage becomes 0 and both buttons end up
         /// disabled.
         /// </summary>
         private void UpdateNavigationButtons()
@@ -21,34 +21,34 @@ namespace VELTARA.PdfViewer
             if (currentPage >= pageCount)
             {
                 currentPage = pageCount;
-                zoomInButton.Enabled = currentPage != pageCount;
+                nextButton.Enabled = currentPage != pageCount;
             }
             else if (currentPage <= 0)
             {
                 currentPage = 0;
-                zoomOutButton.Enabled = currentPage != 0;
+                previousButton.Enabled = currentPage != 0;
             }
 
             if (currentPage < pageCount && pageCount > 0 && currentPage > 0)
             {
-                zoomInButton.Enabled = currentPage != pageCount;
-                zoomOutButton.Enabled = currentPage != 0;
+                nextButton.Enabled = currentPage != pageCount;
+                previousButton.Enabled = currentPage != 0;
             }
 
             if (currentPage == pageCount && pageCount > 0 && currentPage > 0)
             {
-                zoomOutButton.Enabled = currentPage != 0;
+                previousButton.Enabled = currentPage != 0;
             }
 
             if (currentPage == 0 && pageCount > 0)
             {
-                zoomInButton.Enabled = currentPage != pageCount;
+                nextButton.Enabled = currentPage != pageCount;
             }
 
             if (pageCount == 0)
             {
-                zoomInButton.Enabled = currentPage != pageCount;
-                zoomOutButton.Enabled = currentPage != 0;
+                nextButton.Enabled = currentPage != pageCount;
+                previousButton.Enabled = currentPage != 0;
             }
         }
 
@@ -310,8 +310,8 @@ namespace VELTARA.PdfViewer
                 {
                     canGoForward = false;
                     canGoBack = false;
-                    nextButton.Enabled = true;
-                    previousButton.Enabled = true;
+                    commentButton.Enabled = true;
+                    signButton.Enabled = true;
                     _pb.Cursor = Cursors.Default;
                     _pb.Invalidate();
                     splitContainer.Panel2.Focus();
@@ -380,8 +380,8 @@ namespace VELTARA.PdfViewer
                     this.Cursor = Cursors.Default;
                     canGoForward = false;
                     canGoBack = false;
-                    nextButton.Enabled = true;
-                    previousButton.Enabled = true;
+                    commentButton.Enabled = true;
+                    signButton.Enabled = true;
                     _picDialog.Invalidate();
                     splitContainer.Panel2.Focus();
                 }

@@ -14,7 +14,7 @@ namespace VELTARA.PdfViewer
             components = new Container();
             ComponentResourceManager resources = new ComponentResourceManager(typeof(PdfViewer));
             toolbarPanel = new Panel();
-            nextButton = new Button();
+            commentButton = new Button();
             verifyButton = new Button();
             zoomLabel = new Label();
             noFileLabel = new Label();
@@ -22,15 +22,15 @@ namespace VELTARA.PdfViewer
             pageLabel = new Label();
             pageCountLabel = new Label();
             pageNumberBox = new TextBox();
-            previousButton = new Button();
-            firstPageButton = new Button();
-            saveButton = new Button();
             signButton = new Button();
-            rotateLeftButton = new Button();
-            rotateRightButton = new Button();
-            zoomOutButton = new Button();
-            nextButton2 = new Button();
+            rotateButton = new Button();
+            zoomWidthButton = new Button();
+            zoomHeightButton = new Button();
             zoomInButton = new Button();
+            zoomOutButton = new Button();
+            previousButton = new Button();
+            lastPageButton = new Button();
+            nextButton = new Button();
             sidebarPanel = new Panel();
             splitContainer = new SplitContainer();
             pageHostPanel = new Panel();
@@ -52,7 +52,7 @@ namespace VELTARA.PdfViewer
             // toolbarPanel
             // 
             toolbarPanel.BorderStyle = (BorderStyle)EmbeddedNumbers.ReadInt32(5291);
-            toolbarPanel.Controls.Add(nextButton);
+            toolbarPanel.Controls.Add(commentButton);
             toolbarPanel.Controls.Add(verifyButton);
             toolbarPanel.Controls.Add(zoomLabel);
             toolbarPanel.Controls.Add(noFileLabel);
@@ -60,15 +60,15 @@ namespace VELTARA.PdfViewer
             toolbarPanel.Controls.Add(pageLabel);
             toolbarPanel.Controls.Add(pageCountLabel);
             toolbarPanel.Controls.Add(pageNumberBox);
-            toolbarPanel.Controls.Add(previousButton);
-            toolbarPanel.Controls.Add(firstPageButton);
-            toolbarPanel.Controls.Add(saveButton);
             toolbarPanel.Controls.Add(signButton);
-            toolbarPanel.Controls.Add(rotateLeftButton);
-            toolbarPanel.Controls.Add(rotateRightButton);
-            toolbarPanel.Controls.Add(zoomOutButton);
-            toolbarPanel.Controls.Add(nextButton2);
+            toolbarPanel.Controls.Add(rotateButton);
+            toolbarPanel.Controls.Add(zoomWidthButton);
+            toolbarPanel.Controls.Add(zoomHeightButton);
             toolbarPanel.Controls.Add(zoomInButton);
+            toolbarPanel.Controls.Add(zoomOutButton);
+            toolbarPanel.Controls.Add(previousButton);
+            toolbarPanel.Controls.Add(lastPageButton);
+            toolbarPanel.Controls.Add(nextButton);
             toolbarPanel.Dock = (DockStyle)EmbeddedNumbers.ReadInt32(5295);
             toolbarPanel.Location = new Point(EmbeddedNumbers.ReadInt32(5299), EmbeddedNumbers.ReadInt32(5303));
             toolbarPanel.Margin = new Padding(EmbeddedNumbers.ReadInt32(5307));
@@ -76,23 +76,23 @@ namespace VELTARA.PdfViewer
             toolbarPanel.Size = new Size(EmbeddedNumbers.ReadInt32(5311), EmbeddedNumbers.ReadInt32(5315));
             toolbarPanel.TabIndex = EmbeddedNumbers.ReadInt32(5319);
             // 
-            // nextButton
+            // commentButton
             // 
-            nextButton.Anchor = (AnchorStyles)EmbeddedNumbers.ReadInt32(5323);
-            nextButton.FlatAppearance.BorderColor = Color.Silver;
-            nextButton.FlatAppearance.MouseDownBackColor = Color.Gray;
-            nextButton.FlatAppearance.MouseOverBackColor = Color.Gray;
-            nextButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5327);
-            nextButton.Font = new Font(EmbeddedStrings.ReadString(5076), EmbeddedNumbers.ReadSingle(5331), (FontStyle)EmbeddedNumbers.ReadInt32(5335), (GraphicsUnit)EmbeddedNumbers.ReadInt32(5339), (byte)EmbeddedNumbers.ReadInt32(5343));
-            nextButton.Image = Properties.Resources.comment32;
-            nextButton.Location = new Point(EmbeddedNumbers.ReadInt32(5347), EmbeddedNumbers.ReadInt32(5351));
-            nextButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5355));
-            nextButton.Name = EmbeddedStrings.ReadString(6415);
-            nextButton.Size = new Size(EmbeddedNumbers.ReadInt32(5359), EmbeddedNumbers.ReadInt32(5363));
-            nextButton.TabIndex = EmbeddedNumbers.ReadInt32(5367);
-            nextButton.TextAlign = (ContentAlignment)EmbeddedNumbers.ReadInt32(5371);
-            nextButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5375) != 0;
-            nextButton.Click += new EventHandler(OnDocumentClosed);
+            commentButton.Anchor = (AnchorStyles)EmbeddedNumbers.ReadInt32(5323);
+            commentButton.FlatAppearance.BorderColor = Color.Silver;
+            commentButton.FlatAppearance.MouseDownBackColor = Color.Gray;
+            commentButton.FlatAppearance.MouseOverBackColor = Color.Gray;
+            commentButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5327);
+            commentButton.Font = new Font(EmbeddedStrings.ReadString(5076), EmbeddedNumbers.ReadSingle(5331), (FontStyle)EmbeddedNumbers.ReadInt32(5335), (GraphicsUnit)EmbeddedNumbers.ReadInt32(5339), (byte)EmbeddedNumbers.ReadInt32(5343));
+            commentButton.Image = Properties.Resources.comment32;
+            commentButton.Location = new Point(EmbeddedNumbers.ReadInt32(5347), EmbeddedNumbers.ReadInt32(5351));
+            commentButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5355));
+            commentButton.Name = EmbeddedStrings.ReadString(6415);
+            commentButton.Size = new Size(EmbeddedNumbers.ReadInt32(5359), EmbeddedNumbers.ReadInt32(5363));
+            commentButton.TabIndex = EmbeddedNumbers.ReadInt32(5367);
+            commentButton.TextAlign = (ContentAlignment)EmbeddedNumbers.ReadInt32(5371);
+            commentButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5375) != 0;
+            commentButton.Click += new EventHandler(OnCommentClick);
             // 
             // verifyButton
             // 
@@ -112,7 +112,7 @@ namespace VELTARA.PdfViewer
             verifyButton.Text = EmbeddedStrings.ReadString(5108);
             verifyButton.TextAlign = (ContentAlignment)EmbeddedNumbers.ReadInt32(5431);
             verifyButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5435) != 0;
-            verifyButton.Click += new EventHandler(OnInvalidateClick);
+            verifyButton.Click += new EventHandler(OnVerifyClick);
             // 
             // zoomLabel
             // 
@@ -180,145 +180,145 @@ namespace VELTARA.PdfViewer
             pageNumberBox.KeyPress += new KeyPressEventHandler(OnPageKeyPress);
             pageNumberBox.Leave += new EventHandler(OnPageNumberEntered);
             // 
-            // previousButton
-            // 
-            previousButton.Anchor = (AnchorStyles)EmbeddedNumbers.ReadInt32(5755);
-            previousButton.FlatAppearance.BorderColor = Color.Silver;
-            previousButton.FlatAppearance.MouseDownBackColor = Color.Gray;
-            previousButton.FlatAppearance.MouseOverBackColor = Color.Gray;
-            previousButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5759);
-            previousButton.Font = new Font(EmbeddedStrings.ReadString(5076), EmbeddedNumbers.ReadSingle(5763), (FontStyle)EmbeddedNumbers.ReadInt32(5767), (GraphicsUnit)EmbeddedNumbers.ReadInt32(5771), (byte)EmbeddedNumbers.ReadInt32(5775));
-            previousButton.Image = Properties.Resources.sign;
-            previousButton.ImageAlign = (ContentAlignment)EmbeddedNumbers.ReadInt32(5779);
-            previousButton.Location = new Point(EmbeddedNumbers.ReadInt32(5783), EmbeddedNumbers.ReadInt32(5787));
-            previousButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5791));
-            previousButton.Name = EmbeddedStrings.ReadString(5347);
-            previousButton.Size = new Size(EmbeddedNumbers.ReadInt32(5795), EmbeddedNumbers.ReadInt32(5799));
-            previousButton.TabIndex = EmbeddedNumbers.ReadInt32(5803);
-            previousButton.Text = EmbeddedStrings.ReadString(6436);
-            previousButton.TextAlign = (ContentAlignment)EmbeddedNumbers.ReadInt32(5807);
-            previousButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5811) != 0;
-            previousButton.Click += new EventHandler(OnPageChanged);
-            // 
-            // firstPageButton
-            // 
-            firstPageButton.FlatAppearance.BorderColor = Color.Silver;
-            firstPageButton.FlatAppearance.MouseDownBackColor = Color.Gray;
-            firstPageButton.FlatAppearance.MouseOverBackColor = Color.Gray;
-            firstPageButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5815);
-            firstPageButton.Image = Properties.Resources.ic_rotation;
-            firstPageButton.Location = new Point(EmbeddedNumbers.ReadInt32(5819), EmbeddedNumbers.ReadInt32(5823));
-            firstPageButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5827));
-            firstPageButton.Name = EmbeddedStrings.ReadString(5385);
-            firstPageButton.Size = new Size(EmbeddedNumbers.ReadInt32(5831), EmbeddedNumbers.ReadInt32(5835));
-            firstPageButton.TabIndex = EmbeddedNumbers.ReadInt32(5839);
-            firstPageButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5843) != 0;
-            firstPageButton.Click += new EventHandler(OnRotateClick);
-            // 
-            // saveButton
-            // 
-            saveButton.FlatAppearance.BorderColor = Color.Silver;
-            saveButton.FlatAppearance.MouseDownBackColor = Color.Gray;
-            saveButton.FlatAppearance.MouseOverBackColor = Color.Gray;
-            saveButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5847);
-            saveButton.Image = Properties.Resources.fitwidth;
-            saveButton.Location = new Point(EmbeddedNumbers.ReadInt32(5851), EmbeddedNumbers.ReadInt32(5855));
-            saveButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5859));
-            saveButton.Name = EmbeddedStrings.ReadString(5408);
-            saveButton.Size = new Size(EmbeddedNumbers.ReadInt32(5863), EmbeddedNumbers.ReadInt32(5867));
-            saveButton.TabIndex = EmbeddedNumbers.ReadInt32(5871);
-            saveButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5875) != 0;
-            saveButton.Click += new EventHandler(OnZoomWidthClick);
-            // 
             // signButton
             // 
+            signButton.Anchor = (AnchorStyles)EmbeddedNumbers.ReadInt32(5755);
             signButton.FlatAppearance.BorderColor = Color.Silver;
             signButton.FlatAppearance.MouseDownBackColor = Color.Gray;
             signButton.FlatAppearance.MouseOverBackColor = Color.Gray;
-            signButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5879);
-            signButton.Image = Properties.Resources.fitpage;
-            signButton.Location = new Point(EmbeddedNumbers.ReadInt32(5883), EmbeddedNumbers.ReadInt32(5887));
-            signButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5891));
-            signButton.Name = EmbeddedStrings.ReadString(5431);
-            signButton.Size = new Size(EmbeddedNumbers.ReadInt32(5895), EmbeddedNumbers.ReadInt32(5899));
-            signButton.TabIndex = EmbeddedNumbers.ReadInt32(5903);
-            signButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5907) != 0;
-            signButton.Click += new EventHandler(OnZoomHeightClick);
+            signButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5759);
+            signButton.Font = new Font(EmbeddedStrings.ReadString(5076), EmbeddedNumbers.ReadSingle(5763), (FontStyle)EmbeddedNumbers.ReadInt32(5767), (GraphicsUnit)EmbeddedNumbers.ReadInt32(5771), (byte)EmbeddedNumbers.ReadInt32(5775));
+            signButton.Image = Properties.Resources.sign;
+            signButton.ImageAlign = (ContentAlignment)EmbeddedNumbers.ReadInt32(5779);
+            signButton.Location = new Point(EmbeddedNumbers.ReadInt32(5783), EmbeddedNumbers.ReadInt32(5787));
+            signButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5791));
+            signButton.Name = EmbeddedStrings.ReadString(5347);
+            signButton.Size = new Size(EmbeddedNumbers.ReadInt32(5795), EmbeddedNumbers.ReadInt32(5799));
+            signButton.TabIndex = EmbeddedNumbers.ReadInt32(5803);
+            signButton.Text = EmbeddedStrings.ReadString(6436);
+            signButton.TextAlign = (ContentAlignment)EmbeddedNumbers.ReadInt32(5807);
+            signButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5811) != 0;
+            signButton.Click += new EventHandler(OnSignClick);
             // 
-            // rotateLeftButton
+            // rotateButton
             // 
-            rotateLeftButton.FlatAppearance.BorderColor = Color.Silver;
-            rotateLeftButton.FlatAppearance.MouseDownBackColor = Color.Gray;
-            rotateLeftButton.FlatAppearance.MouseOverBackColor = Color.Gray;
-            rotateLeftButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5911);
-            rotateLeftButton.Image = Properties.Resources.zoomin;
-            rotateLeftButton.Location = new Point(EmbeddedNumbers.ReadInt32(5915), EmbeddedNumbers.ReadInt32(5919));
-            rotateLeftButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5923));
-            rotateLeftButton.Name = EmbeddedStrings.ReadString(5452);
-            rotateLeftButton.Size = new Size(EmbeddedNumbers.ReadInt32(5927), EmbeddedNumbers.ReadInt32(5931));
-            rotateLeftButton.TabIndex = EmbeddedNumbers.ReadInt32(5935);
-            rotateLeftButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5939) != 0;
-            rotateLeftButton.Click += new EventHandler(OnZoomInClick);
+            rotateButton.FlatAppearance.BorderColor = Color.Silver;
+            rotateButton.FlatAppearance.MouseDownBackColor = Color.Gray;
+            rotateButton.FlatAppearance.MouseOverBackColor = Color.Gray;
+            rotateButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5815);
+            rotateButton.Image = Properties.Resources.ic_rotation;
+            rotateButton.Location = new Point(EmbeddedNumbers.ReadInt32(5819), EmbeddedNumbers.ReadInt32(5823));
+            rotateButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5827));
+            rotateButton.Name = EmbeddedStrings.ReadString(5385);
+            rotateButton.Size = new Size(EmbeddedNumbers.ReadInt32(5831), EmbeddedNumbers.ReadInt32(5835));
+            rotateButton.TabIndex = EmbeddedNumbers.ReadInt32(5839);
+            rotateButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5843) != 0;
+            rotateButton.Click += new EventHandler(OnRotateClick);
             // 
-            // rotateRightButton
+            // zoomWidthButton
             // 
-            rotateRightButton.FlatAppearance.BorderColor = Color.Silver;
-            rotateRightButton.FlatAppearance.MouseDownBackColor = Color.Gray;
-            rotateRightButton.FlatAppearance.MouseOverBackColor = Color.Gray;
-            rotateRightButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5943);
-            rotateRightButton.Image = Properties.Resources.zoomout;
-            rotateRightButton.Location = new Point(EmbeddedNumbers.ReadInt32(5947), EmbeddedNumbers.ReadInt32(5951));
-            rotateRightButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5955));
-            rotateRightButton.Name = EmbeddedStrings.ReadString(5471);
-            rotateRightButton.Size = new Size(EmbeddedNumbers.ReadInt32(5959), EmbeddedNumbers.ReadInt32(5963));
-            rotateRightButton.TabIndex = EmbeddedNumbers.ReadInt32(5967);
-            rotateRightButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5971) != 0;
-            rotateRightButton.Click += new EventHandler(OnZoomOutClick);
+            zoomWidthButton.FlatAppearance.BorderColor = Color.Silver;
+            zoomWidthButton.FlatAppearance.MouseDownBackColor = Color.Gray;
+            zoomWidthButton.FlatAppearance.MouseOverBackColor = Color.Gray;
+            zoomWidthButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5847);
+            zoomWidthButton.Image = Properties.Resources.fitwidth;
+            zoomWidthButton.Location = new Point(EmbeddedNumbers.ReadInt32(5851), EmbeddedNumbers.ReadInt32(5855));
+            zoomWidthButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5859));
+            zoomWidthButton.Name = EmbeddedStrings.ReadString(5408);
+            zoomWidthButton.Size = new Size(EmbeddedNumbers.ReadInt32(5863), EmbeddedNumbers.ReadInt32(5867));
+            zoomWidthButton.TabIndex = EmbeddedNumbers.ReadInt32(5871);
+            zoomWidthButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5875) != 0;
+            zoomWidthButton.Click += new EventHandler(OnZoomWidthClick);
             // 
-            // zoomOutButton
+            // zoomHeightButton
             // 
-            zoomOutButton.FlatAppearance.BorderColor = Color.Silver;
-            zoomOutButton.FlatAppearance.MouseDownBackColor = Color.Gray;
-            zoomOutButton.FlatAppearance.MouseOverBackColor = Color.Gray;
-            zoomOutButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5975);
-            zoomOutButton.Image = Properties.Resources.arrowup32;
-            zoomOutButton.Location = new Point(EmbeddedNumbers.ReadInt32(5979), EmbeddedNumbers.ReadInt32(5983));
-            zoomOutButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5987));
-            zoomOutButton.Name = EmbeddedStrings.ReadString(5492);
-            zoomOutButton.Size = new Size(EmbeddedNumbers.ReadInt32(5991), EmbeddedNumbers.ReadInt32(5995));
-            zoomOutButton.TabIndex = EmbeddedNumbers.ReadInt32(5999);
-            zoomOutButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(6003) != 0;
-            zoomOutButton.Click += new EventHandler(OnPreviousClick);
-            // 
-            // nextButton2
-            // 
-            nextButton2.FlatAppearance.BorderColor = Color.Silver;
-            nextButton2.FlatAppearance.MouseDownBackColor = Color.Gray;
-            nextButton2.FlatAppearance.MouseOverBackColor = Color.Gray;
-            nextButton2.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(6007);
-            nextButton2.Image = Properties.Resources.icon_last_page;
-            nextButton2.Location = new Point(EmbeddedNumbers.ReadInt32(6011), EmbeddedNumbers.ReadInt32(6015));
-            nextButton2.Margin = new Padding(EmbeddedNumbers.ReadInt32(6019));
-            nextButton2.Name = EmbeddedStrings.ReadString(5511);
-            nextButton2.Size = new Size(EmbeddedNumbers.ReadInt32(6023), EmbeddedNumbers.ReadInt32(6027));
-            nextButton2.TabIndex = EmbeddedNumbers.ReadInt32(6031);
-            nextButton2.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(6035) != 0;
-            nextButton2.Click += new EventHandler(OnLastPageClick);
+            zoomHeightButton.FlatAppearance.BorderColor = Color.Silver;
+            zoomHeightButton.FlatAppearance.MouseDownBackColor = Color.Gray;
+            zoomHeightButton.FlatAppearance.MouseOverBackColor = Color.Gray;
+            zoomHeightButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5879);
+            zoomHeightButton.Image = Properties.Resources.fitpage;
+            zoomHeightButton.Location = new Point(EmbeddedNumbers.ReadInt32(5883), EmbeddedNumbers.ReadInt32(5887));
+            zoomHeightButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5891));
+            zoomHeightButton.Name = EmbeddedStrings.ReadString(5431);
+            zoomHeightButton.Size = new Size(EmbeddedNumbers.ReadInt32(5895), EmbeddedNumbers.ReadInt32(5899));
+            zoomHeightButton.TabIndex = EmbeddedNumbers.ReadInt32(5903);
+            zoomHeightButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5907) != 0;
+            zoomHeightButton.Click += new EventHandler(OnZoomHeightClick);
             // 
             // zoomInButton
             // 
             zoomInButton.FlatAppearance.BorderColor = Color.Silver;
             zoomInButton.FlatAppearance.MouseDownBackColor = Color.Gray;
             zoomInButton.FlatAppearance.MouseOverBackColor = Color.Gray;
-            zoomInButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(6039);
-            zoomInButton.Image = Properties.Resources.arrowdown32;
-            zoomInButton.Location = new Point(EmbeddedNumbers.ReadInt32(6043), EmbeddedNumbers.ReadInt32(6047));
-            zoomInButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(6051));
-            zoomInButton.Name = EmbeddedStrings.ReadString(5542);
-            zoomInButton.Size = new Size(EmbeddedNumbers.ReadInt32(6055), EmbeddedNumbers.ReadInt32(6059));
-            zoomInButton.TabIndex = EmbeddedNumbers.ReadInt32(6063);
-            zoomInButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(6067) != 0;
-            zoomInButton.Click += new EventHandler(OnNextClick);
+            zoomInButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5911);
+            zoomInButton.Image = Properties.Resources.zoomin;
+            zoomInButton.Location = new Point(EmbeddedNumbers.ReadInt32(5915), EmbeddedNumbers.ReadInt32(5919));
+            zoomInButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5923));
+            zoomInButton.Name = EmbeddedStrings.ReadString(5452);
+            zoomInButton.Size = new Size(EmbeddedNumbers.ReadInt32(5927), EmbeddedNumbers.ReadInt32(5931));
+            zoomInButton.TabIndex = EmbeddedNumbers.ReadInt32(5935);
+            zoomInButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5939) != 0;
+            zoomInButton.Click += new EventHandler(OnZoomInClick);
+            // 
+            // zoomOutButton
+            // 
+            zoomOutButton.FlatAppearance.BorderColor = Color.Silver;
+            zoomOutButton.FlatAppearance.MouseDownBackColor = Color.Gray;
+            zoomOutButton.FlatAppearance.MouseOverBackColor = Color.Gray;
+            zoomOutButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5943);
+            zoomOutButton.Image = Properties.Resources.zoomout;
+            zoomOutButton.Location = new Point(EmbeddedNumbers.ReadInt32(5947), EmbeddedNumbers.ReadInt32(5951));
+            zoomOutButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5955));
+            zoomOutButton.Name = EmbeddedStrings.ReadString(5471);
+            zoomOutButton.Size = new Size(EmbeddedNumbers.ReadInt32(5959), EmbeddedNumbers.ReadInt32(5963));
+            zoomOutButton.TabIndex = EmbeddedNumbers.ReadInt32(5967);
+            zoomOutButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(5971) != 0;
+            zoomOutButton.Click += new EventHandler(OnZoomOutClick);
+            // 
+            // previousButton
+            // 
+            previousButton.FlatAppearance.BorderColor = Color.Silver;
+            previousButton.FlatAppearance.MouseDownBackColor = Color.Gray;
+            previousButton.FlatAppearance.MouseOverBackColor = Color.Gray;
+            previousButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(5975);
+            previousButton.Image = Properties.Resources.arrowup32;
+            previousButton.Location = new Point(EmbeddedNumbers.ReadInt32(5979), EmbeddedNumbers.ReadInt32(5983));
+            previousButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(5987));
+            previousButton.Name = EmbeddedStrings.ReadString(5492);
+            previousButton.Size = new Size(EmbeddedNumbers.ReadInt32(5991), EmbeddedNumbers.ReadInt32(5995));
+            previousButton.TabIndex = EmbeddedNumbers.ReadInt32(5999);
+            previousButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(6003) != 0;
+            previousButton.Click += new EventHandler(OnPreviousClick);
+            // 
+            // lastPageButton
+            // 
+            lastPageButton.FlatAppearance.BorderColor = Color.Silver;
+            lastPageButton.FlatAppearance.MouseDownBackColor = Color.Gray;
+            lastPageButton.FlatAppearance.MouseOverBackColor = Color.Gray;
+            lastPageButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(6007);
+            lastPageButton.Image = Properties.Resources.icon_last_page;
+            lastPageButton.Location = new Point(EmbeddedNumbers.ReadInt32(6011), EmbeddedNumbers.ReadInt32(6015));
+            lastPageButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(6019));
+            lastPageButton.Name = EmbeddedStrings.ReadString(5511);
+            lastPageButton.Size = new Size(EmbeddedNumbers.ReadInt32(6023), EmbeddedNumbers.ReadInt32(6027));
+            lastPageButton.TabIndex = EmbeddedNumbers.ReadInt32(6031);
+            lastPageButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(6035) != 0;
+            lastPageButton.Click += new EventHandler(OnLastPageClick);
+            // 
+            // nextButton
+            // 
+            nextButton.FlatAppearance.BorderColor = Color.Silver;
+            nextButton.FlatAppearance.MouseDownBackColor = Color.Gray;
+            nextButton.FlatAppearance.MouseOverBackColor = Color.Gray;
+            nextButton.FlatStyle = (FlatStyle)EmbeddedNumbers.ReadInt32(6039);
+            nextButton.Image = Properties.Resources.arrowdown32;
+            nextButton.Location = new Point(EmbeddedNumbers.ReadInt32(6043), EmbeddedNumbers.ReadInt32(6047));
+            nextButton.Margin = new Padding(EmbeddedNumbers.ReadInt32(6051));
+            nextButton.Name = EmbeddedStrings.ReadString(5542);
+            nextButton.Size = new Size(EmbeddedNumbers.ReadInt32(6055), EmbeddedNumbers.ReadInt32(6059));
+            nextButton.TabIndex = EmbeddedNumbers.ReadInt32(6063);
+            nextButton.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(6067) != 0;
+            nextButton.Click += new EventHandler(OnNextClick);
             // 
             // sidebarPanel
             // 

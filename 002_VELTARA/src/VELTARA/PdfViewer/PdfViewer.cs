@@ -89,32 +89,32 @@ namespace VELTARA.PdfViewer
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Panel toolbarPanel;
-        private System.Windows.Forms.Button zoomInButton;
-        private System.Windows.Forms.Button zoomOutButton;
+        private System.Windows.Forms.Button nextButton;
+        private System.Windows.Forms.Button previousButton;
         private System.Windows.Forms.TextBox pageNumberBox;
         private System.Windows.Forms.Label pageCountLabel;
         private System.Windows.Forms.Label pageLabel;
         private System.Windows.Forms.Label zoomLabel;
-        private System.Windows.Forms.Button rotateLeftButton;
-        private System.Windows.Forms.Button rotateRightButton;
-        private System.Windows.Forms.Button saveButton;
-        private System.Windows.Forms.Button signButton;
+        private System.Windows.Forms.Button zoomInButton;
+        private System.Windows.Forms.Button zoomOutButton;
+        private System.Windows.Forms.Button zoomWidthButton;
+        private System.Windows.Forms.Button zoomHeightButton;
         private System.Windows.Forms.Label statusLabel;
         private System.Windows.Forms.Panel sidebarPanel;
         private System.Windows.Forms.SplitContainer splitContainer;
-        private System.Windows.Forms.Button previousButton;
+        private System.Windows.Forms.Button signButton;
         private System.Windows.Forms.Label noFileLabel;
         private System.Windows.Forms.Panel pageHostPanel;
         private System.Windows.Forms.ImageList thumbnailImages;
-        private System.Windows.Forms.Button firstPageButton;
+        private System.Windows.Forms.Button rotateButton;
         private System.Windows.Forms.Label titleLabel;
         private System.Windows.Forms.Panel scrollPanel;
         private System.Windows.Forms.Label infoLabel;
         private System.Windows.Forms.Button closeButton;
         private System.Windows.Forms.TreeView signatureTree;
         private System.Windows.Forms.Button verifyButton;
-        private System.Windows.Forms.Button nextButton2;
-        private System.Windows.Forms.Button nextButton;
+        private System.Windows.Forms.Button lastPageButton;
+        private System.Windows.Forms.Button commentButton;
         #endregion
         #region CreateCursor
         [DllImport("user32.dll")]

@@ -196,23 +196,23 @@ namespace VELTARA.PdfViewer
             ZoomToWidth();
         }
 
-        private void OnPageChanged(object sender, EventArgs e)
+        private void OnSignClick(object sender, EventArgs e)
         {
             canGoBack = false;
             canGoForward = true;
-            previousButton.Enabled = true;
-            nextButton.Enabled = false;
+            signButton.Enabled = true;
+            commentButton.Enabled = false;
             PictureBox pb = FindPageBox(currentPage.ToString());
             SetCursorForZoom(pb, renderer.Settings.Zoom);
         }
 
-        private void OnDocumentClosed(object sender, EventArgs e)
+        private void OnCommentClick(object sender, EventArgs e)
         {
             selectionBounds = Rectangle.Empty;
             canGoBack = false;
             canGoForward = false;
-            previousButton.Enabled = true;
-            nextButton.Enabled = false;
+            signButton.Enabled = true;
+            commentButton.Enabled = false;
 
         }
 
@@ -257,7 +257,7 @@ namespace VELTARA.PdfViewer
             Rotate(Rotation);
         }
 
-        private void OnInvalidateClick(object sender, EventArgs e)
+        private void OnVerifyClick(object sender, EventArgs e)
         {
             VerifySignatures();
         }
