@@ -835,7 +835,7 @@ namespace VELTARA.PdfViewer
             catch { }
         }
 
-        private void tbNextPage_Click_1(object sender, EventArgs e)
+        private void tbLastPage_Click(object sender, EventArgs e)
         {
             Application.DoEvents();
             if (this._currentPage >= this._TotalPages)
@@ -2153,7 +2153,7 @@ namespace VELTARA.PdfViewer
             this.btnLastPage.Size = new Size(EmbeddedNumbers.ReadInt32(3799), EmbeddedNumbers.ReadInt32(3803));
             this.btnLastPage.TabIndex = EmbeddedNumbers.ReadInt32(3807);
             this.btnLastPage.UseVisualStyleBackColor = EmbeddedNumbers.ReadInt32(3811) != 0;
-            this.btnLastPage.Click += new EventHandler(this.tbNextPage_Click_1);
+            this.btnLastPage.Click += new EventHandler(this.tbLastPage_Click);
             // 
             // _btnNextPage
             // 
