@@ -599,7 +599,7 @@ namespace VELTARA.PdfViewer
                 }
 
                 //Focus
-                var focused = pdfSplitter.Panel2.Focus();
+                pdfSplitter.Panel2.Focus();
 
                 pdfSplitter.Panel2.VerticalScroll.Value = 0;
             }
@@ -851,7 +851,7 @@ namespace VELTARA.PdfViewer
                     btnAddSignature.Enabled = true;
                     pic.Cursor = Cursors.Default;
                     pic.Invalidate();
-                    var f = pdfSplitter.Panel2.Focus();
+                    pdfSplitter.Panel2.Focus();
                 }
             }
             else if (_isAddingRect)
@@ -910,7 +910,7 @@ namespace VELTARA.PdfViewer
                     btnAddComment.Enabled = true;
                     btnAddSignature.Enabled = true;
                     pic.Invalidate();
-                    var f = pdfSplitter.Panel2.Focus();
+                    pdfSplitter.Panel2.Focus();
                 }
             }
         }
@@ -924,7 +924,7 @@ namespace VELTARA.PdfViewer
                 _selRectStartY = e.Y;
             }
             pdfSplitter.Panel2.Select();
-            var focused = pdfSplitter.Panel2.Focus();
+            pdfSplitter.Panel2.Focus();
         }
 
         private void picImage_MouseMove(object sender, MouseEventArgs e)
@@ -1167,7 +1167,7 @@ namespace VELTARA.PdfViewer
                 var signatureInformationList = finder.VerifySignatures();
                 if (signatureInformationList.Count <= 0)
                 {
-                    var indx = treeSpatialTree.Nodes.Add(new TreeNode("Tài liệu không chứa chữ ký số", 2, 2));
+                    treeSpatialTree.Nodes.Add(new TreeNode("Tài liệu không chứa chữ ký số", 2, 2));
                     return;
                 }
                 int gSigValid = 1;
@@ -1191,8 +1191,8 @@ namespace VELTARA.PdfViewer
                         tn.SelectedImageIndex = 0;
 
                         tnDetails = new TreeNode(si.Annotations[PageOptions.Option13], 10, 10);
-                        var indx = tn.Nodes.Add(tnDetails);
-                        var indx7 = treeSpatialTree.Nodes.Add(tn);
+                        tn.Nodes.Add(tnDetails);
+                        treeSpatialTree.Nodes.Add(tn);
                         sigTimeValid = true;
 
                         if (gSigValid < 2)
@@ -1228,7 +1228,7 @@ namespace VELTARA.PdfViewer
                             tn.ImageIndex = 3;
                             tn.SelectedImageIndex = 3;
                             tnSub = new TreeNode("Chữ ký không hợp lệ", 10, 10);
-                            var indx1 = tnDetails.Nodes.Add(tnSub);
+                            tnDetails.Nodes.Add(tnSub);
                         }
                         else
                         {
@@ -1296,7 +1296,7 @@ namespace VELTARA.PdfViewer
                             tnDetails.Nodes.Add(tnSub);
                         }
 
-                        var indx2 = tn.Nodes.Add(tnDetails);
+                        tn.Nodes.Add(tnDetails);
                         if (!sigValid && !sigTimeValid)
                         {
                             if (tn.ImageIndex != 3)//Nếu ko có chữ ký lỗi
@@ -1344,7 +1344,7 @@ namespace VELTARA.PdfViewer
                                 signTime = "Không xác định";
                             }
                             tnSub = new TreeNode(string.Format("Đưuọc ký: {0}", signTime), 10, 10);
-                            var indx3 = tnDetails.Nodes.Add(tnSub);
+                            tnDetails.Nodes.Add(tnSub);
                         }
                         else
                         {
@@ -1353,7 +1353,7 @@ namespace VELTARA.PdfViewer
                         }
                         tnSub = new TreeNode(string.Format("Người ký: {0}", certName), 10, 10);
                         tnSub.Tag = certName.Equals("Không xác định", StringComparison.InvariantCultureIgnoreCase) ? null : certInfo;
-                        var indx4 = tnDetails.Nodes.Add(tnSub);
+                        tnDetails.Nodes.Add(tnSub);
                         tn.Nodes.Add(tnDetails);
 
                         if (!si.Annotations.ContainsKey(PageOptions.Option3))
@@ -1395,20 +1395,20 @@ namespace VELTARA.PdfViewer
                                 tnSub.Tag = certName.Equals("Không xác định", StringComparison.InvariantCultureIgnoreCase) ? null : certInfo;
                                 tnDetails.Nodes.Add(tnSub);
                             }
-                            var indx5 = tn.Nodes.Add(tnDetails);
+                            tn.Nodes.Add(tnDetails);
                         }
 
                         try
                         {
                             tnDetails = new TreeNode(string.Format("Trang {0}", si.PageNumber.ToString()), 10, 10);
                             tnDetails.Tag = si.PageNumber;
-                            var indx6 = tn.Nodes.Add(tnDetails);
+                            tn.Nodes.Add(tnDetails);
                         }
                         catch
                         {
                         }
 
-                        var indx7 = treeSpatialTree.Nodes.Add(tn);
+                        treeSpatialTree.Nodes.Add(tn);
                     }
                 }
 

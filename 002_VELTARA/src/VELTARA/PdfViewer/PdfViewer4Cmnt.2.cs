@@ -1282,7 +1282,7 @@ namespace VELTARA.PdfViewer
             if (e.KeyChar == (char)13)
             {
                 int shownPage = currentPage;
-                bool success = int.TryParse(cmbPage.Text, out currentPage);
+                int.TryParse(cmbPage.Text, out currentPage);
                 if (currentPage <= 0)
                     currentPage = 1;
                 if (currentPage != shownPage)

@@ -933,14 +933,14 @@ namespace VELTARA.PdfViewer
             if (e.KeyChar == '\r')
             {
                 previousPage = _currentPageIndex;
-                bool rs = int.TryParse(txtCurrentPage.Text, out _currentPageIndex);
+                int.TryParse(txtCurrentPage.Text, out _currentPageIndex);
 
                 if (_currentPageIndex <= 0)
                 {
                     _currentPageIndex = 1;
                 }
 
-                bool result = splitContainer1.Panel2.Focus();
+                splitContainer1.Panel2.Focus();
                 e.Handled = true;
             }
 

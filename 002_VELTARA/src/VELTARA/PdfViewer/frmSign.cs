@@ -659,7 +659,7 @@ namespace VELTARA.PdfViewer
                         drpSignerProfiles.Items.Count - 1) //user wants to edit profiles
                     {
                         frmConfig myFrom = new frmConfig(true);
-                        DialogResult result = myFrom.ShowDialog();
+                        myFrom.ShowDialog();
                         myFrom.Dispose();
                         config = new Configuration.Configuration();
                         UpdateProfile();
