@@ -472,9 +472,6 @@ namespace CertificateManage
                                 {
                                     outputStream.Write(data, 0, intdata);
                                 }
-
-                                outputStream.Close();
-                                respStream.Close();
                             }
                         }
                         catch
