@@ -57,6 +57,14 @@ namespace Tests
                 Assert.Equal(System.Drawing.Color.Yellow, right.Nodes[0].Nodes[0].BackColor);
                 VSignTests.Call(main, "toolStripButton4_Click", null, System.EventArgs.Empty);
                 Assert.Equal(System.Drawing.Color.White, right.Nodes[0].Nodes[0].BackColor);
+
+                // a group dropped onto an entry of the group tree places nothing
+                main.Show();
+                right.ExpandAll();
+                System.Drawing.Rectangle entry = right.Nodes[0].Nodes[0].Bounds;
+                System.Drawing.Point at = right.PointToScreen(new System.Drawing.Point(entry.X + 2, entry.Y + 2));
+                VSignTests.Call(main, "treeView2_DragDrop", right, new DragEventArgs(new DataObject(right.Nodes[0]), 0, at.X, at.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+                Assert.Single(right.Nodes[0].Nodes);
             }
         }
     }

@@ -236,8 +236,8 @@ namespace CertificateManage
                 if (target.Parent != (TreeNode)(itemDrag.Parent))
                 {
                     // Certificates from the Sub CA and Root CA categories are never placed into
-                    // groups.
-                    if (itemDrag.Parent.Text != "Sub CA" && itemDrag.Parent.Text != "Root CA")
+                    // groups, nor are dragged groups and categories (they have no parent).
+                    if (itemDrag.Parent != null && itemDrag.Parent.Text != "Sub CA" && itemDrag.Parent.Text != "Root CA")
                     {
                         // A drop onto a certificate entry is redirected to that entry's group, so
                         // the target is always a level-0 group. This assumes the group tree has
