@@ -1,3 +1,4 @@
+extern alias lgpl;
 using System;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
@@ -17,10 +18,10 @@ namespace Tests
 
         public PdfVerifyTests(CaFixture ca) { this.ca = ca; }
 
-        /// <summary>A 2-page PDF signed once per entry of signers (page i+1), each with a timestamp when timestamped.</summary>
+        /// <summary>A 2-page PDF (portrait, landscape) signed once per entry of signers (page i+1), each with a timestamp when timestamped.</summary>
         private string Signed(string name, bool timestamped, params string[] signers)
         {
-            string file = PdfViewerTests.MakePdf(ca.File(name), 595, 842, 595, 842);
+            string file = PdfViewerTests.MakePdf(ca.File(name), 595, 842, 842, 595);
             for (int i = 0; i < signers.Length; i++)
             {
                 string source = ca.File(name + ".src");
@@ -64,6 +65,20 @@ namespace Tests
             File.WriteAllBytes(changed, pdf);
             File.AppendAllText(changed, "\n% appended\n");
             Assert.Equal(3, VerifyOnOpen(changed));
+
+            // a revision that is no signature, between two signatures: both are marked modified
+            string updated = Signed("updated.pdf", true, "signer");
+            lgpl::iTextSharp.text.pdf.PdfReader reader = new lgpl::iTextSharp.text.pdf.PdfReader(updated);
+            using (FileStream output = File.Create(ca.File("updated.src")))
+            {
+                lgpl::iTextSharp.text.pdf.PdfStamper stamper = new lgpl::iTextSharp.text.pdf.PdfStamper(reader, output, '\0', true);
+                stamper.MoreInfo = new lgpl::System.util.NullValueDictionary<string, string> { { "Title", "updated" } };
+                stamper.Close();
+            }
+            reader.Close();
+            new PdfSigner(ca.File("updated.src"), updated, new X509Certificate2(ca.File("signer.pfx"), CaFixture.Password))
+                { UsedTsa = true, TsaUrl = ca.Url("tsa") }.Sign(2, 100, 100, 150, 50, 0);
+            Assert.Equal(3, VerifyOnOpen(updated));
         }
 
         [Fact]
@@ -79,6 +94,12 @@ namespace Tests
                         page = node;
                 VSignTests.Call(viewer, "treeSpatialTree_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(page, MouseButtons.Left, 2, 0, 0));
                 Assert.Equal(2, viewer.CurrentPageIndex);
+
+                // back one page, then the node again: the landscape page 2 is drawn
+                viewer.GotoPreviousPage();
+                VSignTests.Call(viewer, "treeSpatialTree_NodeMouseClick", null, new TreeNodeMouseClickEventArgs(page, MouseButtons.Left, 2, 0, 0));
+                PictureBox picture = (PictureBox)viewer.Controls.Find("picImage", true)[0];
+                Assert.True(picture.Width > picture.Height);
             }
         }
 

@@ -184,7 +184,7 @@ namespace App.ErrorLogging
                     if (line[0] == 37)
                     {
                         var text = PdfEncodings.ConvertToString(line, null);
-                        if (text.StartsWith("%EOF", StringComparison.InvariantCultureIgnoreCase))
+                        if (text.StartsWith("%%EOF", StringComparison.InvariantCultureIgnoreCase))
                         {
                             ++count;
                             // Đặt con trỏ đọc file pdf về vị trí của token %EOF
