@@ -67,6 +67,13 @@ namespace Tests
                 PictureBox picture = (PictureBox)viewer.Controls.Find("picImage", true)[0];
                 Assert.True(picture.Height > picture.Width);
 
+                // a typed page above the count keeps the index on a page: fitting to the width still works
+                VSignTests.Get<Control>(viewer, "txtPageNumber").Text = "9";
+                VSignTests.Call(viewer, "txtPageNumber_KeyPress", null, new KeyPressEventArgs('\r'));
+                VSignTests.Call(viewer, "txtPageNumber_Leave", null, System.EventArgs.Empty);
+                viewer.ZoomToWidth();
+                Assert.Equal(3, viewer.CurrentPageIndex);
+
                 // four turns of 90° come back to the start
                 for (int i = 0; i < 4; i++)
                     VSignTests.Call(viewer, "btnRotate_Click", null, System.EventArgs.Empty);

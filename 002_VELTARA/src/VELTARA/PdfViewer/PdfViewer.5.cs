@@ -1047,6 +1047,10 @@ namespace VELTARA.PdfViewer
                 {
                     _currentPageIndex = 1;
                 }
+                if (CurrentPageIndex > TotalPages)
+                {
+                    _currentPageIndex = TotalPages;
+                }
                 pdfSplitter.Panel2.Focus();
                 e.Handled = true;
             }
@@ -1469,6 +1473,7 @@ namespace VELTARA.PdfViewer
                 {
                     if (pageNum <= this.TotalPages)
                     {
+                        _previousPage = CurrentPageIndex;
                         _currentPageIndex = pageNum;
                         PerformPageChange();
                     }

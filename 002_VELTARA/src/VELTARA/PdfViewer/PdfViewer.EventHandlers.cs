@@ -305,6 +305,7 @@ namespace VELTARA.PdfViewer
                 // else is ignored.
                 if (int.TryParse(e.Node.Tag.ToString(), out newPage) && (newPage > 0) && (newPage <= pageCount))
                 {
+                    previousPage = currentPage;
                     currentPage = newPage;
                     RefreshPageView();
                 }

@@ -1285,6 +1285,8 @@ namespace VELTARA.PdfViewer
                 int.TryParse(cmbPage.Text, out currentPage);
                 if (currentPage <= 0)
                     currentPage = 1;
+                if (currentPage > totalPages)
+                    currentPage = totalPages;
                 if (currentPage != shownPage)
                     previousPage = shownPage;
                 splitContainer1.Panel2.Focus();

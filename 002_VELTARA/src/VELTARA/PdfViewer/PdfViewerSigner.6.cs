@@ -939,6 +939,10 @@ namespace VELTARA.PdfViewer
                 {
                     _currentPageIndex = 1;
                 }
+                if (_currentPageIndex > TotalPages)
+                {
+                    _currentPageIndex = TotalPages;
+                }
 
                 splitContainer1.Panel2.Focus();
                 e.Handled = true;
@@ -1416,6 +1420,7 @@ namespace VELTARA.PdfViewer
                 {
                     if (temp > 0 && temp <= TotalPages)
                     {
+                        previousPage = _currentPageIndex;
                         _currentPageIndex = temp;
                         SetButtonsEnabled();
                     }

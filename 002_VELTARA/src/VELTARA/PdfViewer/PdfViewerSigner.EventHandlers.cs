@@ -226,6 +226,7 @@ namespace VELTARA.PdfViewer
                 // Tags outside 1..pageCount are ignored and the page stays as it was.
                 if (int.TryParse(e.Node.Tag.ToString(), out tmp) && tmp > 0 && tmp <= pageCount)
                 {
+                    previousPage = currentPage;
                     currentPage = tmp;
                     UpdateControlStates();
                 }
