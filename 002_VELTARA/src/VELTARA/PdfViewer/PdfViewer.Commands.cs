@@ -472,14 +472,14 @@ namespace VELTARA.PdfViewer
                             {
                                 // Here the axes are swapped: the PDF left edge becomes y, the top
                                 // becomes x, and width and height change places.
-                                case ImageRotation.Rotate180:
+                                case ImageRotation.Rotate90:
                                     y = (int)(yscale * rec.Left);
                                     x = (int)(xscale * rec.Top);
                                     width = (int)(xscale * rec.Height);
                                     height = (int)(yscale * rec.Width);
                                     x -= width;
                                     break;
-                                case ImageRotation.Rotate90:
+                                case ImageRotation.Rotate180:
                                     x = (int)(xscale * rec.Left);
                                     y = (int)(yscale * rec.Top);
                                     width = (int)(xscale * rec.Width);
@@ -494,7 +494,7 @@ namespace VELTARA.PdfViewer
                                     x = (int)(xscale * rec.Top);
                                     width = (int)(xscale * rec.Height);
                                     height = (int)(yscale * rec.Width);
-                                    // Axes are swapped as in the 180 case, then both coordinates
+                                    // Axes are swapped as in the 90 case, then both coordinates
                                     // are mirrored against the image size.
                                     y = Image.Image.Height - height - y;
                                     x = Image.Image.Width - x;

@@ -32,7 +32,7 @@ namespace VELTARA.PdfViewer
             // The f suffix makes this float division, giving 0.05. Integer 5/100 would give 0.
             this.zoomStep = 5/100f;
             this.minZoomFactor = 11/100f;
-            this.maxZoomFactor = 90/1000f;
+            this.maxZoomFactor = 600/100f;
             this.selectionBounds = Rectangle.Empty;
 
             // Left 0, top 21, right 24, bottom 0. HorizontalMargin reports the right value, 24.

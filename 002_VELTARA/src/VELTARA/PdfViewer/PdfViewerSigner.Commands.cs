@@ -348,11 +348,10 @@ namespace VELTARA.PdfViewer
 								int num3 = 0;
 								int num4 = 0;
 								Rectangle rectangle = new Rectangle((int)current.Position[0], (int)current.Position[1], (int)current.Position[2], (int)current.Position[3]);
-								// The switch tests rotation + 1, so each case handles the rotation
-								// whose underlying value is one below its label. In every branch y
-								// is the horizontal offset and x the vertical one, matching new
-								// Point(y, x) below; num3 is the label width and num4 its height.
-								switch (this.rotation + 1)
+								// In every branch y is the horizontal offset and x the vertical
+								// one, matching new Point(y, x) below; num3 is the label width and
+								// num4 its height.
+								switch (this.rotation)
 								{
 								case ImageRotation.Rotation90:
 									x = (int)(num2 * (float)rectangle.Left);
