@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The library dialogs of 002: Office to PDF (through the Office stand-in, i.e. LibreOffice) and one signed revision.</summary>
+    /// <summary>The library dialogs of 002: Office to PDF (through the Office stand-in, i.e. LibreOffice), one signed revision and the sign dialog.</summary>
     [Collection("CA")]
     public class PdfDialogTests
     {
@@ -96,6 +96,34 @@ namespace Tests
                 form.Close();
             }
             Assert.False(File.Exists(revision));
+        }
+
+        [Fact]
+        public void SignDialogKeepsTheChosenCertificateWhenItsListOpens()
+        {
+            X509Store store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadWrite);
+            store.Add(ca.Cert("signer"));
+            store.Add(ca.Cert("revoked"));
+            store.Close();
+            using (frmSign sign = new frmSign(PdfViewerTests.MakePdf(ca.File("tochoose.pdf"), 595, 842), 1, 100, 100, 150, 50, 0))
+            {
+                sign.Show();
+                ComboBox certs = VSignTests.Get<ComboBox>(sign, "drpCerts");
+                Func<bool> checkDone = () =>
+                {
+                    DateTime end = DateTime.Now.AddSeconds(30);
+                    do
+                        Application.DoEvents();
+                    while (!certs.Enabled && DateTime.Now < end);
+                    return certs.Enabled;
+                };
+                Assert.True(checkDone());
+                certs.SelectedIndex = certs.Items.Count - 1;
+                Assert.True(checkDone());
+                VSignTests.Call(sign, "drpCerts_DropDown", certs, EventArgs.Empty);
+                Assert.Equal(certs.Items.Count - 1, certs.SelectedIndex);
+            }
         }
     }
 }

@@ -282,6 +282,8 @@ namespace VELTARA.PdfViewer
 
         private void UpdateCertTrust()
         {
+            CertInfo chosen = drpCerts.SelectedItem as CertInfo;
+            int chosenIndex = 0;
             drpCerts.Items.Clear();
             X509Store store = new X509Store(StoreName.My,
                 StoreLocation.CurrentUser);
@@ -301,10 +303,12 @@ namespace VELTARA.PdfViewer
                     continue;
                 //store valid certs in list
                 drpCerts.Items.Add(info);
+                if (chosen != null && chosen.X509.Thumbprint == cert.Thumbprint)
+                    chosenIndex = drpCerts.Items.Count - 1;
             }
             store.Close();
 
-            drpCerts.SelectedIndex = (drpCerts.Items.Count == 0) ? -1 : 0;
+            drpCerts.SelectedIndex = (drpCerts.Items.Count == 0) ? -1 : chosenIndex;
         }
 
         private void UpdateProfile()
