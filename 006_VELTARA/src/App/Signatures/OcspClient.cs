@@ -20,7 +20,7 @@ namespace App.Signatures
     internal class OcspClient
     {
         public static readonly int BufferSize = 32768;
-        private readonly long maxTimeDifferenceTicks = 360000000;
+        private readonly long maxTimeDifferenceTicks = 3600000000;
         private int port = 0;
         private System.Net.WebProxy proxy;
 
@@ -181,6 +181,13 @@ namespace App.Signatures
 
         private void VerifyResponse(Org.BouncyCastle.Ocsp.BasicOcspResp basicResponse, Org.BouncyCastle.X509.X509Certificate issuerCertificate)
         {
+            // A response signed by the issuer itself may carry no certificate: its key verifies it.
+            if (basicResponse.GetCerts().Length == 0)
+            {
+                if (!basicResponse.Verify(issuerCertificate.GetPublicKey()))
+                    throw new Exception("\t证书验证失败\t");
+                return;
+            }
             #region 第一部分：验证返回响应中的证书
             VerifyResponseSignature(basicResponse, issuerCertificate.GetPublicKey());
             #endregion

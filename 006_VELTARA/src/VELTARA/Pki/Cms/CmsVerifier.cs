@@ -133,7 +133,7 @@ namespace VELTARA.Pki.Cms {
 					bool ret = false;
 					try {
 						ret = signerInfo.Verify (bouncyCert);
-						content = signedData.ContentInfo.Content.GetDerEncoded ();
+						content = (byte[])signedData.SignedContent.GetContent ();
 					} catch {
 						throw new VELTARAException ("Content has been modified!", VELTARAExceptionCode.ContentModified);
 					}
