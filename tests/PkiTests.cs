@@ -76,6 +76,7 @@ namespace Tests
             Assert.Equal(ca.Cert("signer").Thumbprint, verifier.SignerCertificate.Thumbprint);
             Assert.InRange(verifier.SigningTime, DateTime.Now.AddMinutes(-5), DateTime.Now.AddMinutes(1));
             Assert.False(verifier.EmbeddedTimestamp);
+            Assert.Equal(Content, verifier.Content);
             verifier.CheckSignedCert();
         }
 

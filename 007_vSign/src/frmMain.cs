@@ -189,6 +189,8 @@ namespace vSign
             }
             catch
             {
+                verifyFrm = null;
+                decryptFrm = null;
             }
             toolStripSearchCerts.Visible = false;
             toolStripSaveFiles.Visible = false;
